@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 
-using com.obsania.Utility;		
 
 namespace Pas_Stat
 {
