@@ -29,6 +29,6 @@ psql_do() { PGOPTIONS="-c client_min_messages=warning" psql -X -q -v ON_ERROR_ST
 if [ -z "$(psql_do -d postgres -tAc "select 1 from pg_database where datname = '$db'")" ]; then
   psql_do -d postgres -c "create database $db"
 fi
-for f in stubs/oracle_builtins.sql db/schema.sql; do
+for f in stubs/oracle_builtins.sql db/schema.sql db/procedures.sql; do
   psql_do -d "$db" -f "$root/$f"
 done
