@@ -416,7 +416,7 @@ namespace Pas_Stat
                             return false;
 
                         //处理当前科室其他部门下的收入数据
-                        deptWhere = " And Not Exists (Select 1 From IPM_DEPT Where DEPT_CODE = {0}.DEPT_CODE)";
+                        deptWhere = " And Not Exists (Select 1 From IPM_DEPT Where DEPT_CDE = {0}.DEPT_CODE)";
                         where = string.Format(deptWhere, "TMP_INCOME");
                         data0 = tmpDo.getIncome(sBegin_Date, sEnd_Date, code, "", "", "", where);
                         if (data0 != null && data0.Rows.Count > 0)//如果存在其他处方

@@ -178,11 +178,11 @@ namespace Pas_Stat
         {
             foreach (NodeData data in o._Data)
             {
+                data._level = o._level + 1;
                 if (data.Count > 0)
                 {
                     o.reSubLevel(data);
                 }
-                data._level = o._level + 1;
             }
         }
 

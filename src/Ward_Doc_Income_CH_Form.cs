@@ -938,7 +938,7 @@ namespace Pas_Stat
                 //去掉合计行
                 dv.RowFilter = " STAFF_NAME not like '%计' or STAFF_NAME = '总计' ";
                 showTable = dv.ToTable();
-                gridControl2.DataSource = dtMaster;
+                gridControl2.DataSource = showTable;
 
                 for (int i = 0; i < gridView2.Columns.Count; i++)
                 {
@@ -1095,9 +1095,9 @@ namespace Pas_Stat
                     else
                         dr["ACC_CLASS" + i] = pData.valueList[i];
                 }
-                // Only totalValue[0] is copied, matching the single TOTAL0 column that tab 2
-                // builds; the TOTAL1 and later columns built for tabs 0 and 1 stay empty.
-                for (int i = 0; i < 1; i++)
+                // Every total whose column the current tab built is copied; tab 2 builds TOTAL0
+                // alone.
+                for (int i = 0; i < pData.totalValue.Length && dtMaster.Columns.Contains("TOTAL" + i); i++)
                 {
                     if (pData.totalValue[i] == 0)
                         dr["TOTAL" + i] = DBNull.Value;
@@ -1120,12 +1120,12 @@ namespace Pas_Stat
 
             for (int i = 0; i < dtMaster.Rows.Count; i++)
             {
-                if (i + 1 < dtMaster.Rows.Count)
+                if (i + 1 < dtMaster.Rows.Count || dtMaster.Rows[i]["DIV_NAME"].ToString() != "总计")
                 {
-                    // A new column opens only where DIV_NAME differs from the next row, so the
-                    // last row's DIV_NAME never gets one, and a name seen again in a later,
+                    // A new column opens where DIV_NAME differs from the next row, and at the
+                    // last row unless it is the grand total; a name seen again in a later,
                     // separate run would be added twice and make Columns.Add throw.
-                    if (!dtMaster.Rows[i]["DIV_NAME"].ToString().Equals(dtMaster.Rows[i + 1]["DIV_NAME"].ToString()))
+                    if (i + 1 == dtMaster.Rows.Count || !dtMaster.Rows[i]["DIV_NAME"].ToString().Equals(dtMaster.Rows[i + 1]["DIV_NAME"].ToString()))
                     {
                         tempDt.Columns.Add(dtMaster.Rows[i]["DIV_NAME"].ToString(), typeof(string));
                     }

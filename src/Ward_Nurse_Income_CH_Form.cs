@@ -528,8 +528,8 @@ namespace Pas_Stat
             }
             else
             {
-                this.edtDept_Code.Text = dr["DEPT_CODE"].ToString();
-                this.edtDept_Name.Text = dr["DEPT_NAME"].ToString();
+                this.edtDept_Code.Text = dr["DEPT_CDE"].ToString();
+                this.edtDept_Name.Text = dr["DEPT_NM"].ToString();
             }
         }
 

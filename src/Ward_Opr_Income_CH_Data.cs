@@ -191,7 +191,7 @@ namespace Pas_Stat
                         if (!Search(data, 2, data.Code))
                             return false;
 
-                        string strNotDept = " And Not Exists (Select 1 From IPM_DEPT Where DEPT_CODE = {0}.DEPT_CODE)";
+                        string strNotDept = " And Not Exists (Select 1 From IPM_DEPT Where DEPT_CDE = {0}.DEPT_CODE)";
                         string curNotDept = string.Format(strNotDept, "TMP_INCOME");
                         DataTable table3 = tmpDo.getIncome(sBegin_Date, sEnd_Date, code, "", "", "", curNotDept);
                         NodeData data1;

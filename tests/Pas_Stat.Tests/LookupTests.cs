@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
 namespace Pas_Stat.Tests
@@ -48,6 +49,35 @@ namespace Pas_Stat.Tests
             });
             Assert.Equal(new[] { "查找科室" }, modals.Opened);
             Assert.Equal(new[] { "查找科室失败！" }, modals.Messages);
+        }
+
+        [Fact]
+        public void Ward_box_on_the_nursing_screen_fills_the_ward_and_limits_the_statistics()
+        {
+            TestDb.Reset();
+            TestDb.InPatientCharges();
+            Modals modals = null;
+            Ui.Run(() =>
+            {
+                Ward_Nurse_Income_CH_Form form = Ui.Show(new Ward_Nurse_Income_CH_Form());
+                Ui.March(form);
+                TextBox code = Ui.Get<TextBox>(form, "edtDept_Code");
+                using (modals = new Modals())
+                {
+                    code.Text = "W2";
+                    Ui.Call(form, "edtDept_Code_KeyDown", code, new KeyEventArgs(Keys.Enter));
+                    Assert.Equal("二病区", Ui.Get<TextBox>(form, "edtDept_Name").Text);
+
+                    form.DoWait();
+                    GridView view = Ui.Get<GridView>(form, "gridView1");
+                    Assert.Equal(new[] { "护士甲", "内科小计", "二病区总计" }, Ui.Column(view, "STAFF_NAME"));
+                    Assert.Equal(new[] { 40m }, Ui.Values(view, Ui.Row(view, "STAFF_NAME", "护士甲"), "收入合计"));
+
+                    code.Text = "W7";
+                    Ui.Call(form, "edtDept_Code_KeyDown", code, new KeyEventArgs(Keys.Enter));
+                }
+            });
+            Assert.Equal(new[] { "查找病区失败！" }, modals.Messages);
         }
     }
 }
