@@ -151,6 +151,27 @@ namespace Pas_Stat
             return this._Data[index];
         }
 
+        /// <summary>
+        /// The leaf at position pIndex (from 0) when the leaves are listed in child order, as the
+        /// report lists them one row each; null past the last leaf.
+        /// </summary>
+        public NodeData getLeaf(int pIndex)
+        {
+            if (this._Data.Count == 0)
+            {
+                return this;
+            }
+            foreach (NodeData data in this._Data)
+            {
+                if (pIndex < data.RowCount)
+                {
+                    return data.getLeaf(pIndex);
+                }
+                pIndex -= data.RowCount;
+            }
+            return null;
+        }
+
         public int IndexOf(NodeData o)
         {
             return this._Data.IndexOf(o);

@@ -7,6 +7,7 @@ using DevExpress.Utils;
 using Share;
 using IPM_SHARE;
 using DevExpress.XtraPrinting;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace Pas_Stat
 {
@@ -488,6 +489,14 @@ namespace Pas_Stat
 
         private void gridView1_DoubleClick(object sender, EventArgs e)
         {
+            // 双击的行在树中的上级：列出其下各行（须都是明细行）
+            GridHitInfo hitInfo = gridView1.CalcHitInfo(((MouseEventArgs)e).Location);
+            NodeData parent = hitInfo.InRow ? incData.nodeData.getLeaf(hitInfo.RowHandle).parentData : null;
+            if (parent == null || parent.Levels > 2)
+                return;
+            IncDtl_Form form = new IncDtl_Form(parent.Code, "", parent, incData.totalText, incData.accNameList);
+            form.Text = FullText(parent);
+            form.ShowDialog();
         }
 
         /// <summary>
