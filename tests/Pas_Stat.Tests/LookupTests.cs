@@ -33,22 +33,37 @@ namespace Pas_Stat.Tests
                 Op_Doc_Income_CH_Form form = Ui.Show(new Op_Doc_Income_CH_Form());
                 TextBox code = Ui.Get<TextBox>(form, "edtDiv_Code");
                 TextBox name = Ui.Get<TextBox>(form, "edtDiv_Name");
-                using (modals = new Modals(Pick("01")))
+                // 第一次列表里双击 02，第二次回车取当前行，第三次不选就关掉
+                using (modals = new Modals(dialog =>
+                {
+                    if (modals.Opened.Count == 1)
+                        Pick("02")(dialog);
+                    else if (modals.Opened.Count == 2)
+                        Ui.Call(dialog, "ProcessCmdKey", new Message(), Keys.Enter);
+                }))
                 {
                     code.Text = "02";
                     Ui.Call(form, "edtDiv_Code_KeyDown", code, new KeyEventArgs(Keys.Enter));
                     Assert.Equal("外科", name.Text);
 
-                    Ui.Call(form, "edtDiv_Code_DoubleClick", code, EventArgs.Empty);
-                    Assert.Equal(new[] { "01", "内科" }, new[] { code.Text, name.Text });
-
                     code.Text = "77";
                     Ui.Call(form, "edtDiv_Code_KeyDown", code, new KeyEventArgs(Keys.Enter));
-                    Assert.Equal(new[] { "77", "内科" }, new[] { code.Text, name.Text });
+                    Assert.Equal(new[] { "77", "外科" }, new[] { code.Text, name.Text });
+
+                    Ui.Call(form, "edtDiv_Code_DoubleClick", code, EventArgs.Empty);
+                    Assert.Equal(new[] { "02", "外科" }, new[] { code.Text, name.Text });
+
+                    // 两行以 "0" 开头：列表只列这两行，回车取第一行
+                    code.Text = "0";
+                    Ui.Call(form, "edtDiv_Code_KeyDown", code, new KeyEventArgs(Keys.Enter));
+                    Assert.Equal(new[] { "01", "内科" }, new[] { code.Text, name.Text });
+
+                    Ui.Call(form, "edtDiv_Code_DoubleClick", code, EventArgs.Empty);
+                    Assert.Equal(new[] { "01", "内科" }, new[] { code.Text, name.Text });
                 }
             });
-            Assert.Equal(new[] { "查找科室" }, modals.Opened);
-            Assert.Equal(new[] { "查找科室失败！" }, modals.Messages);
+            Assert.Equal(new[] { "查找科室", "查找科室", "查找科室" }, modals.Opened);
+            Assert.Equal(new[] { "查找科室失败！", "查找科室失败！" }, modals.Messages);
         }
 
         [Fact]
