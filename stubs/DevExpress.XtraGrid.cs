@@ -37,7 +37,6 @@ namespace DevExpress.XtraGrid
         private BaseView _mainView;
         private List<BaseView> _viewCollection = new List<BaseView>();
         private ControlNavigator _embeddedNavigator = new ControlNavigator();
-        private object _dataSource;
 
         public GridControl()
         {
@@ -69,10 +68,9 @@ namespace DevExpress.XtraGrid
         /// </summary>
         public new object DataSource
         {
-            get { return _dataSource; }
+            get { return base.DataSource; }
             set
             {
-                _dataSource = value;
                 ((GridView)_mainView).Bind(value as DataTable);
                 base.DataSource = value;
             }

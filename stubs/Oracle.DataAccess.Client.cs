@@ -16,7 +16,7 @@ namespace Oracle.DataAccess.Client
         Varchar2
     }
 
-    public class OracleConnection : IDisposable
+    public class OracleConnection
     {
         private NpgsqlConnection _connection;
 
@@ -40,19 +40,9 @@ namespace Oracle.DataAccess.Client
             _connection.Open();
         }
 
-        public void Close()
-        {
-            _connection.Close();
-        }
-
         public OracleTransaction BeginTransaction()
         {
             return new OracleTransaction(_connection.BeginTransaction());
-        }
-
-        public void Dispose()
-        {
-            _connection.Dispose();
         }
     }
 
@@ -92,11 +82,6 @@ namespace Oracle.DataAccess.Client
         public string ParameterName
         {
             get { return _parameterName; }
-        }
-
-        public OracleDbType OracleDbType
-        {
-            get { return _oracleDbType; }
         }
 
         public object Value
