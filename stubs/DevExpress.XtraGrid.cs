@@ -64,13 +64,14 @@ namespace DevExpress.XtraGrid
         }
 
         /// <summary>
-        /// 绑定数据：视图没有列时先按表的列顺序生成列。
+        /// 绑定数据：先解除旧表（表格横向滚动过时，带着旧表生成列会越界），视图没有列时再按表的列顺序生成列。
         /// </summary>
         public new object DataSource
         {
             get { return base.DataSource; }
             set
             {
+                base.DataSource = null;
                 ((GridView)_mainView).Bind(value as DataTable);
                 base.DataSource = value;
             }

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 
@@ -33,6 +34,14 @@ namespace Pas_Stat.Tests
                 Assert.Equal(new[] { 5m }, Ui.Values(view, Ui.Row(view, "DIV_NAME", "内科", "STAFF_NAME", "其他"), "收入合计"));
                 // 4 月的 1000 不在期内
                 Assert.Equal(new[] { 272m }, Ui.Values(view, Ui.Row(view, "STAFF_NAME", "总计"), "收入合计"));
+
+                // 表格拖到最右，只统计外科：重新生成的列和数字照常显示
+                Ui.ScrollRight(Ui.Get<GridControl>(form, "gridControl1"));
+                Ui.Get<TextBox>(form, "edtDiv_Code").Text = "02";
+                form.DoWait();
+                Application.DoEvents();
+                Assert.Equal(new[] { "医生乙", "外科总计" }, Ui.Column(view, "STAFF_NAME"));
+                Assert.Equal(new[] { 60m }, Ui.Values(view, Ui.Row(view, "STAFF_NAME", "外科总计"), "收入合计"));
             });
         }
 

@@ -76,6 +76,18 @@ namespace Pas_Stat.Tests
             Get<TextBox>(pForm, "edtEndDate").Text = TestDb.End;
         }
 
+        /// <summary>
+        /// 像拖动滚动条那样把表格横向滚到最右。
+        /// </summary>
+        public static void ScrollRight(DataGridView pGrid)
+        {
+            Application.DoEvents();
+            HScrollBar bar = pGrid.Controls.OfType<HScrollBar>().First();
+            bar.Value = bar.Maximum - bar.LargeChange + 1;
+            Call(bar, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value));
+            Application.DoEvents();
+        }
+
         public static List<string> Captions(GridView pView)
         {
             return pView.Columns.Where(c => c.Visible).Select(c => c.Caption).ToList();
