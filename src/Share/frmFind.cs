@@ -86,7 +86,8 @@ namespace Share
             foreach (string[] item in Split(pFindCode.Fields))
             {
                 DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
-                column.DataPropertyName = item[0];
+                // 取表里列名的原样（PostgreSQL 返回小写），表头点击排序才找得到该列
+                column.DataPropertyName = _table.Columns[item[0]].ColumnName;
                 column.HeaderText = item.Length > 1 ? item[1] : item[0];
                 int width;
                 if (item.Length > 2 && int.TryParse(item[2], out width))

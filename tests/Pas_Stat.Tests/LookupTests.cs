@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
@@ -28,16 +29,24 @@ namespace Pas_Stat.Tests
             TestDb.Reset();
             TestDb.Masters();
             Modals modals = null;
+            List<string> sorted = null;
             Ui.Run(() =>
             {
                 Op_Doc_Income_CH_Form form = Ui.Show(new Op_Doc_Income_CH_Form());
                 TextBox code = Ui.Get<TextBox>(form, "edtDiv_Code");
                 TextBox name = Ui.Get<TextBox>(form, "edtDiv_Name");
-                // 第一次列表里双击 02，第二次回车取当前行，第三次不选就关掉
+                // 第一次点两下代码列的标题（倒序）再双击 02，第二次回车取当前行，第三次不选就关掉
                 using (modals = new Modals(dialog =>
                 {
                     if (modals.Opened.Count == 1)
+                    {
+                        DataGridView list = dialog.Controls.OfType<DataGridView>().First();
+                        for (int i = 0; i < 2; i++)
+                            Ui.Call(list, "OnColumnHeaderMouseClick",
+                                new DataGridViewCellMouseEventArgs(0, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)));
+                        sorted = list.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value.ToString()).ToList();
                         Pick("02")(dialog);
+                    }
                     else if (modals.Opened.Count == 2)
                         Ui.Call(dialog, "ProcessCmdKey", new Message(), Keys.Enter);
                 }))
@@ -62,6 +71,7 @@ namespace Pas_Stat.Tests
                     Assert.Equal(new[] { "01", "内科" }, new[] { code.Text, name.Text });
                 }
             });
+            Assert.Equal(new[] { "02", "01" }, sorted);
             Assert.Equal(new[] { "查找科室", "查找科室", "查找科室" }, modals.Opened);
             Assert.Equal(new[] { "查找科室失败！", "查找科室失败！" }, modals.Messages);
         }
