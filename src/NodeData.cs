@@ -70,12 +70,13 @@ namespace Pas_Stat
                 this.reSubLevel(data);
             }
             this._Data.Clear();
+            int levels = this._levels;
             this._levels = 1;
-            // After clearing, this node is a leaf of height 1; calling AddLevels on the parent
-            // never lowers the parent's stored height.
+            // After clearing, this node is a leaf of height 1; the parent recomputes its height
+            // from its children, this one included.
             if (this._parentData != null)
             {
-                this._parentData.AddLevels(this);
+                this._parentData.DecLevels(-1, levels);
             }
         }
 
@@ -137,13 +138,14 @@ namespace Pas_Stat
                 }
                 num3++;
             }
-            // The parent is told using this node's old height before it gets updated below.
+            // The parent is told this node's old height once the new one is set, and skips no
+            // child, so this node counts with its new height.
+            int levels = this._levels;
+            this._levels = num2 + 1;
             if (this._parentData != null)
             {
-                int index = this._parentData.IndexOf(this);
-                this._parentData.DecLevels(index, this._levels);
+                this._parentData.DecLevels(-1, levels);
             }
-            this._levels = num2 + 1;
         }
 
         public NodeData @get(int index)

@@ -23,7 +23,7 @@ namespace Pas_Stat.Tests
 
             division.Remove(ward);
             Assert.Equal(new[] { 1, 2, 3 }, new[] { ward.Level, doctor.Level, detail.Level });
-            Assert.Equal(2, division.Levels);
+            Assert.Equal(new[] { 3, 2 }, new[] { root.Levels, division.Levels });
             Assert.Null(ward.parentData);
         }
     }
