@@ -80,10 +80,12 @@ namespace Pas_Stat
                     Ipm_Print_Main main = new Ipm_Print_Main();
                     main.crv_list.ReportSource = document;
                     main.ShowDialog();
+                    main.Dispose();
                     document.Dispose();
                 }
                 catch (Exception exception)
                 {
+                    document.Dispose();
                     MessageBox.Show("打印失败:" + exception.Message.ToString(), "提示");
                 }
             }
@@ -150,10 +152,12 @@ namespace Pas_Stat
                         Ipm_Print_Main main = new Ipm_Print_Main();
                         main.crv_list.ReportSource = document;
                         main.ShowDialog();
+                        main.Dispose();
                         document.Dispose();
                     }
                     catch (Exception exception)
                     {
+                        document.Dispose();
                         MessageBox.Show("打印明细失败:" + exception.Message.ToString(), "提示");
                     }
                 }
@@ -401,9 +405,9 @@ namespace Pas_Stat
                     try
                     {
                         this.dt2 = Share.dbAccess.ExecuteDataTable(CommandType.Text, this.sSql);
-                        // SUM returns one row even when nothing matches, with a null value;
-                        // Convert of the empty string then throws and ends up in the catch below.
-                        if (this.dt2.Rows.Count > 0)
+                        // SUM returns one row even when nothing matches, with a null value: the
+                        // deposit total then stays 0.
+                        if (this.dt2.Rows.Count > 0 && this.dt2.Rows[0]["pre_amt"] != DBNull.Value)
                         {
                             this.dPre_Amt = Convert.ToDecimal(this.dt2.Rows[0]["pre_amt"].ToString());
                         }
@@ -440,8 +444,9 @@ namespace Pas_Stat
                 }
                 table.Dispose();
             }
-            catch
+            catch (Exception exception)
             {
+                MessageBox.Show("检索月份异常:" + exception.Message.ToString(), "错误");
             }
             // No month is preselected, so the user has to choose one before retrieving.
             this.cbb_dt.SelectedIndex = -1;

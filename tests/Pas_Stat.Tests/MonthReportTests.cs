@@ -12,13 +12,14 @@ namespace Pas_Stat.Tests
     public class MonthReportTests
     {
         /// <summary>
-        /// 2024-03 月末：两位病人的费用和预缴款，4 月 1 日在床的两位（另有不同日、不在用的床位记录），医保类别字典。
+        /// 2024-03 月末：两位病人的费用和预缴款，4 月 1 日在床的两位（另有不同日、不在用的床位记录），医保类别字典；
+        /// 2024-01 只有非预缴款。
         /// </summary>
         private static void MonthData()
         {
             TestDb.Masters();
             TestDb.Exec("Insert Into IPM_INPAT_MONTHFEE Values ('S1', 'I1', '1', 500, '2024-03'), ('S2', 'I2', '1', 300, '2024-03'), " +
-                        "('S1', 'I1', '2', 999, '2024-03'), ('S0', 'I1', '1', 100, '2024-02')");
+                        "('S1', 'I1', '2', 999, '2024-03'), ('S0', 'I1', '1', 100, '2024-02'), ('S0', 'I1', '2', 40, '2024-01')");
             TestDb.Exec("Insert Into IPM_FEE_LIST_TEMP Values ('S1', 'I1', 'A1', 100, '2024-03'), ('S1', 'I1', 'A3', 50, '2024-03'), " +
                         "('S2', 'I2', 'A1', 20, '2024-03'), ('S0', 'I1', 'A1', 70, '2024-02')");
             TestDb.Exec("Insert Into IPM_BED_HISTORY Values " +
@@ -45,7 +46,7 @@ namespace Pas_Stat.Tests
             {
                 Ipm_In_PatFeeMonthReport form = Ui.Show(new Ipm_In_PatFeeMonthReport());
                 ComboBox months = Ui.Get<ComboBox>(form, "cbb_dt");
-                Assert.Equal(new object[] { "2024-03", "2024-02" }, months.Items.Cast<object>());
+                Assert.Equal(new object[] { "2024-03", "2024-02", "2024-01" }, months.Items.Cast<object>());
                 months.SelectedIndex = 0;
                 Ui.Call(form, "btn_retireve_Click", null, EventArgs.Empty);
 
@@ -60,6 +61,16 @@ namespace Pas_Stat.Tests
                     Ui.Call(form, "btn_hz_Click", null, EventArgs.Empty);
                     Ui.Call(form, "btn_print_Click", null, EventArgs.Empty);
                 }
+
+                // 没有预缴款的月份：预缴款合计为 0，费用合计也换成该月的
+                months.SelectedIndex = 2;
+                using (Modals modals = new Modals())
+                {
+                    Ui.Call(form, "btn_retireve_Click", null, EventArgs.Empty);
+                    Assert.Empty(modals.Messages);
+                }
+                Assert.Equal("0.00", Ui.Get<TextBox>(form, "tb_tot_amt").Text);
+                Assert.Equal("0.00", Ui.Get<TextBox>(form, "tb_pre_amt").Text);
             });
 
             Assert.IsType<Report_InPatFeeMonthReport.cr_hz>(printed[0]);
