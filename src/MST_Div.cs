@@ -20,6 +20,8 @@ namespace Pas_Stat
 			string cmdStr = "Select DIV_CODE, DIV_NAME, UP_DIV_CDE, LOWEST_FLAG " + 
 				" From MST_DIV Where 1=1";
 
+			// 层级条件放在筛选条件之后：Start With 须跟在 Where 之后
+			string sAll = "";
 			if (pUp_Div != "")
 			{
 				string upFmt = " = '{0}'";
@@ -30,13 +32,12 @@ namespace Pas_Stat
 					? string.Format(upFmt, pUp_Div)
 					: string.Format(upFmt, Quote(pUp_Div));
 
-				string sAll = "";
 				if (pSub_All)
-					sAll = "Start With UP_DIV_CDE {0} Connect By Prior DIV_CODE = UP_DIV_CDE";
+					sAll = " Start With UP_DIV_CDE {0} Connect By Prior DIV_CODE = UP_DIV_CDE";
 				else
 					sAll = " And UP_DIV_CDE {0}";
 			
-				cmdStr += string.Format(sAll, upDiv);
+				sAll = string.Format(sAll, upDiv);
 			}
 
 			if (pDiv_Code != "")
@@ -45,7 +46,7 @@ namespace Pas_Stat
 			if (pLowest != "")
 				cmdStr += string.Format(" And LOWEST_FLAG = '{0}'", Quote(pLowest));
 
-			cmdStr += " Order By DIV_CODE";
+			cmdStr += sAll + " Order By DIV_CODE";
 
 			return Share.dbAccess.ExecuteDataTable(CommandType.Text, cmdStr);
 		}
