@@ -281,7 +281,8 @@ namespace Pas_Stat
 
         public DataTable getWard_Nurse_Income(string pBegin_Date, string pEnd_Date, string pDiv_Code, string pDept_Code, string pMt_Group)
         {
-            return getWard_Nurse_Income(pBegin_Date, pEnd_Date, pDiv_Code, pDept_Code, pMt_Group, "");
+            string where = pMt_Group == "" ? "" : string.Format(" And MT_GROUP = '{0}'", SqlLiteral(pMt_Group));
+            return getWard_Nurse_Income(pBegin_Date, pEnd_Date, pDiv_Code, pDept_Code, where, "");
         }
 
         public DataTable getWard_Nurse_Income(string pBegin_Date, string pEnd_Date, string pDiv_Code, string pDept_Code, string pWhere, string pDoc)
@@ -357,7 +358,8 @@ namespace Pas_Stat
 
             Inc_Sum o = new Inc_Sum();
             DataTable dt = Share.dbAccess.ExecuteDataTable(CommandType.Text, sSql);
-            if (dt != null && dt.Rows.Count > 0)
+            // 没有符合的行时 SUM 为空，各项保持 0
+            if (dt != null && dt.Rows.Count > 0 && dt.Rows[0]["INC_SUM"] != DBNull.Value)
             {
                 o.inc_sum = decimal.Parse(dt.Rows[0]["INC_SUM"].ToString());
                 o.med_income = decimal.Parse(dt.Rows[0]["MED_INCOME"].ToString());

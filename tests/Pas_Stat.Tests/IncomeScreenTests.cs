@@ -166,6 +166,21 @@ namespace Pas_Stat.Tests
         }
 
         [Fact]
+        public void Temporary_income_sums_over_no_rows_and_nursing_income_of_one_group()
+        {
+            TestDb.Reset();
+            TestDb.Exec("Insert Into TMP_INCOME Values (Current_Date, '01', 'W1', 'G1', 'N1', '01', 'A1', 10), " +
+                        "(Current_Date, '01', 'W1', 'G2', 'N1', '01', 'A1', 5)");
+            string today = new SysUnit().getSysDate("YYYYMMDD");
+            Tmp_Income_CH_Do tmpDo = new Tmp_Income_CH_Do();
+
+            // TMP_INC_SUM 为空：合计为 0
+            Assert.Equal(0m, tmpDo.getInc_Sum0(today, today, "01", "", "", "", 0).inc_sum);
+            DataTable income = tmpDo.getWard_Nurse_Income(today, today, "", "W1", "G1");
+            Assert.Equal(new object[] { "A1", 10m }, income.Rows.Cast<DataRow>().Single().ItemArray);
+        }
+
+        [Fact]
         public void Ward_nursing_by_ward_division_and_nurse()
         {
             TestDb.Reset();
