@@ -112,43 +112,43 @@ namespace Pas_Stat
         /// </summary>
         private void DecLevels(int pIndex, int pLevels)
         {
-            int num;
+            int removedLevels;
             if (pLevels > 0)
             {
-                num = pLevels;
+                removedLevels = pLevels;
             }
             else
             {
-                num = this._Data[pIndex]._levels;
+                removedLevels = this._Data[pIndex]._levels;
             }
-            int num2 = 0;
-            int num3 = 0;
-            while (num3 < this._Data.Count)
+            int maxLevels = 0;
+            int i = 0;
+            while (i < this._Data.Count)
             {
-                if (num3 != pIndex)
+                if (i != pIndex)
                 {
-                    if (this._Data[num3]._levels >= num)
+                    if (this._Data[i]._levels >= removedLevels)
                     {
                         return;
                     }
-                    if (this._Data[num3]._levels > num2)
+                    if (this._Data[i]._levels > maxLevels)
                     {
-                        num2 = this._Data[num3]._levels;
+                        maxLevels = this._Data[i]._levels;
                     }
                 }
-                num3++;
+                i++;
             }
             // The parent is told this node's old height once the new one is set, and skips no
             // child, so this node counts with its new height.
             int levels = this._levels;
-            this._levels = num2 + 1;
+            this._levels = maxLevels + 1;
             if (this._parentData != null)
             {
                 this._parentData.DecLevels(-1, levels);
             }
         }
 
-        public NodeData @get(int index)
+        public NodeData get(int index)
         {
             return this._Data[index];
         }
@@ -221,7 +221,7 @@ namespace Pas_Stat
                 this.reSubLevel(o);
                 return true;
             }
-            return this._Data.Remove(o);
+            return false;
         }
 
         public void RemoveAt(int index)
@@ -238,18 +238,16 @@ namespace Pas_Stat
 
         public override string ToString()
         {
-            string str = "";
-            string str2 = "";
+            string parentCode;
             if (this._parentData == null)
             {
-                str2 = "null";
+                parentCode = "null";
             }
             else
             {
-                str2 = this._parentData.Code;
+                parentCode = this._parentData.Code;
             }
-            object obj2 = str;
-            str = string.Concat(new object[] { obj2, "IntCode:", this._intCode, ";Code:", this._code, ";Text:", this._text, ";Level:", this._level, ";Levels:", this._levels, ";Count:", this._Data.Count, ";parentData:", str2 });
+            string str = string.Concat(new object[] { "IntCode:", this._intCode, ";Code:", this._code, ";Text:", this._text, ";Level:", this._level, ";Levels:", this._levels, ";Count:", this._Data.Count, ";parentData:", parentCode });
             foreach (NodeData data in this._Data)
             {
                 str = str + "\r\n" + data.ToString();
@@ -265,7 +263,7 @@ namespace Pas_Stat
             }
         }
 
-        public System.Collections.Generic.List<NodeData> Data
+        public List<NodeData> Data
         {
             get
             {
@@ -416,12 +414,12 @@ namespace Pas_Stat
                 {
                     return 1;
                 }
-                int num = 0;
+                int rowCount = 0;
                 foreach (NodeData data in this._Data)
                 {
-                    num += data.RowCount;
+                    rowCount += data.RowCount;
                 }
-                return num;
+                return rowCount;
             }
         }
 
