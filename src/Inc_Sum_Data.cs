@@ -235,10 +235,8 @@ namespace Pas_Stat
 
         private PasBase pasBase;
 
-        private MST_Div mDiv = new MST_Div();
         private Tmp_Income_CH_Do tmpDo = new Tmp_Income_CH_Do();
         private SysUnit sysUnit = new SysUnit();
-        private Staff staff = new Staff();
 
         //科室收入核算查询
 
@@ -251,7 +249,7 @@ namespace Pas_Stat
             // IncStatAnt to the temp table fill and the class lists use the flag.
             setIncStatStatAcct();
             date_type = pDate_Type;
-            acc_type = Pas_Stat.Acc_Type.accI;
+            acc_type = Acc_Type.accI;
             div_code = pDiv_Code;
             inc_type = 0;
             inout_type = pInOut_Type;
@@ -311,8 +309,8 @@ namespace Pas_Stat
             string sCode;
             // Class type "2" groups by inventory class, anything else by accounting class, and
             // sCode names the matching column for the Exists filter.
-            bool tar = class_type == "2";
-            if (tar)
+            bool isInvClass = class_type == "2";
+            if (isInvClass)
                 sCode = "MST_INV_CLAS.INV_CLAS_CDE";
             else
                 sCode = "MST_ACC_CLAS.ACC_CLAS_CDE";
@@ -325,10 +323,9 @@ namespace Pas_Stat
                         + "  And FEE_DATE < TO_DATE('{2}', 'YYYYMMDD') + 1";
             where0 = string.Format(where0, sCode, sBegin_Date, sEnd_Date);
 
-            DataTable divTable = mDiv.getDivList(div_code);
             where0 = string.Format(" And Exists ({0})", where0);
             listWhere = where0;
-            if (tar)
+            if (isInvClass)
                 FillInvList();
             else
                 FillAccList();
@@ -356,7 +353,7 @@ namespace Pas_Stat
                     nodeData.Add(nodeData0);
                     where = string.Format(deptWhere, "TMP_INC_SUM");
                     DataTable sumData = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", false, where);
-                    decimal ant_Fee = new decimal(0);
+                    decimal ant_Fee;
                     calcAccValue(nodeData0, incData, out ant_Fee);
                     if (sumData != null && sumData.Rows.Count > 0)
                         calcTotal(nodeData0, sumData.Rows[0], ant_Fee);
@@ -369,7 +366,7 @@ namespace Pas_Stat
                 sum.OrdStr = SysUnit.MaxNodeString + "0";
                 sum.Text = "总计";
                 nodeData.Add(sum);
-                decimal total_ant_fee = new decimal(0);
+                decimal total_ant_fee;
                 incData = tmpDo.getIncome(sBegin_Date, sEnd_Date);
                 calcAccValue(sum, incData, out total_ant_fee);
                 DataTable sumTotal = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date);
@@ -393,7 +390,7 @@ namespace Pas_Stat
             DataTable data, data0;
             decimal ant_Fee;//抗生素药
             string code, code0;
-            NodeData sum0 = new NodeData();
+            NodeData sum0;
             string deptWhere;
             string where;
             if (pLevel == 1)
@@ -483,10 +480,9 @@ namespace Pas_Stat
                             nodeData.Add(sum0);
                             where = string.Format(deptWhere, "TMP_INC_SUM");
                             data = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, pCode, code, "", "", "", where);
-                            decimal ant_Free = new decimal(0);
-                            calcAccValue(sum0, data0, out ant_Free);
+                            calcAccValue(sum0, data0, out ant_Fee);
                             if (data != null && data.Rows.Count > 0)
-                                calcTotal(sum0, data.Rows[0], ant_Free);
+                                calcTotal(sum0, data.Rows[0], ant_Fee);
                         }
 
                         //小计处理
@@ -524,28 +520,21 @@ namespace Pas_Stat
             return true;
         }
 
-        private void calcTotal(NodeData pData, System.Data.DataRow pRow, decimal pAnt_Fee)
+        private void calcTotal(NodeData pData, DataRow pRow, decimal pAnt_Fee)
         {
             decimal[] dValue = new decimal[totalSize];
-            decimal sum_t = new decimal(0);
-            decimal med_income_t = new decimal(0);
-            decimal mtr_income_t = new decimal(0);
-            decimal mt_income1_t = new decimal(0);
+            decimal sum_t;
+            decimal med_income_t;
+            decimal mtr_income_t;
+            decimal mt_income1_t;
 
             // INC_SUM, MED_INCOME, MTR_INCOME and MT_INCOME1 fall back to 0 when the column text
             // does not parse, for example DBNull, so a missing amount never throws here and reads
             // as zero.
-            bool tar = decimal.TryParse(pRow["INC_SUM"].ToString(), out sum_t);
-            if (tar) { sum_t = decimal.Parse(pRow["INC_SUM"].ToString()); }
-
-            tar = decimal.TryParse(pRow["MED_INCOME"].ToString(), out med_income_t);
-            if (tar) { med_income_t = decimal.Parse(pRow["MED_INCOME"].ToString()); }
-
-            tar = decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtr_income_t);
-            if (tar) { mtr_income_t = decimal.Parse(pRow["MTR_INCOME"].ToString()); }
-
-            tar = decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mt_income1_t);
-            if (tar) { mt_income1_t = decimal.Parse(pRow["MT_INCOME1"].ToString()); }
+            decimal.TryParse(pRow["INC_SUM"].ToString(), out sum_t);
+            decimal.TryParse(pRow["MED_INCOME"].ToString(), out med_income_t);
+            decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtr_income_t);
+            decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mt_income1_t);
 
             dValue[0] = sum_t;
             dValue[1] = med_income_t;
@@ -584,29 +573,29 @@ namespace Pas_Stat
         /// <param name="pData">节点</param>
         /// <param name="table">该节点对应的统计数据</param>
         /// <param name="pAnt_Fee">抗生素药金额</param>
-        private void calcAccValue(NodeData pData, System.Data.DataTable table, out decimal pAnt_Fee)
+        private void calcAccValue(NodeData pData, DataTable table, out decimal pAnt_Fee)
         {
             // Each position matches the same position in accList, so FillAccList or FillInvList
             // must run before this or accNum is 0 and every amount is dropped.
             decimal[] values = new decimal[accNum];
-            pAnt_Fee = new decimal(0);
+            pAnt_Fee = 0;
             foreach (DataRow row in table.Rows)
             {
                 string code = row["ACC_CLASS"].ToString();
                 int pos = accList.IndexOf(code);
                 // FEE must parse; an empty or DBNull value throws here, unlike the fallback to 0
                 // in calcTotal.
-                decimal temp = decimal.Parse(row["FEE"].ToString());
+                decimal fee = decimal.Parse(row["FEE"].ToString());
                 if (pos >= 0)
                 {
                     // A class code that repeats in the table overwrites the earlier amount instead
                     // of adding to it.
-                    values[pos] = temp;
+                    values[pos] = fee;
                 }
                 // The "@@@" row carries the antibiotic fee; it is counted here whether or not that
                 // code is also in accList.
                 if (code == "@@@")//抗生素药代码
-                    pAnt_Fee = temp;
+                    pAnt_Fee = fee;
             }
             pData.valueList = values;
         }
