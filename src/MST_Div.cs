@@ -165,10 +165,10 @@ namespace Pas_Stat
             switch (pAcc)
             {
                 case Acc_Type.accI:
-                    cmdStr += string.Format(" And FLH_ORGANIZE Like '71%'", pDep_Id);
+                    cmdStr += " And FLH_ORGANIZE Like '71%'";
                     break;
                 case Acc_Type.accO:
-                    cmdStr += string.Format(" And FLH_ORGANIZE Like '61%'", pDep_Id);
+                    cmdStr += " And FLH_ORGANIZE Like '61%'";
                     break;
             }
        

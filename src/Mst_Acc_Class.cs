@@ -49,7 +49,7 @@ namespace Pas_Stat
         /// </summary>
         public DataTable getAcc_Class0(Acc_Type pType, string pWhere, bool pAnt)
         {
-            string s = "Select ACC_CLAS_CDE, ACC_CLAS_NM, STA_CLAS_CDE " +
+            string sSql = "Select ACC_CLAS_CDE, ACC_CLAS_NM, STA_CLAS_CDE " +
                 " From MST_ACC_CLAS Where 1 = 1";
 
             // An Acc_Type outside these three cases adds no flag filter, so every class is
@@ -57,30 +57,29 @@ namespace Pas_Stat
             switch (pType)
             {
                 case Acc_Type.accO:
-                    s += " And O_FLG = 'Y'";
+                    sSql += " And O_FLG = 'Y'";
                     break;
 
                 case Acc_Type.accI:
-                    s += " And I_FLG = 'Y'";
+                    sSql += " And I_FLG = 'Y'";
                     break;
 
                 case Acc_Type.accC:
-                    s += " And C_FLG = 'Y'";
+                    sSql += " And C_FLG = 'Y'";
                     break;
             }
             // pWhere is appended as raw SQL, so it must start with " And " or another
             // continuation.
-            if (pWhere != "") s += pWhere;
+            if (pWhere != "") sSql += pWhere;
 
             //添加抗菌药内容
-            if (pAnt) s += " Union Select '@@@', '抗生素', '' From Dual ";
+            if (pAnt) sSql += " Union Select '@@@', '抗生素', '' From Dual ";
 
             // The union row has an empty STA_CLAS_CDE, so its position in the ordering depends on
             // how Oracle sorts that value (empty string is NULL there).
-            s += " Order By STA_CLAS_CDE";
+            sSql += " Order By STA_CLAS_CDE";
 
-            DataTable table = Share.dbAccess.ExecuteDataTable(System.Data.CommandType.Text, s);
-            return table;
+            return Share.dbAccess.ExecuteDataTable(CommandType.Text, sSql);
         }
 
         public DataTable getOAcc_Class(string pWhere)

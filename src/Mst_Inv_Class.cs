@@ -12,19 +12,19 @@ namespace Pas_Stat
         /// </summary>
         public DataTable getInv_Class0(string pWhere, bool pAnt)
         {
-            string str = "Select INV_CLAS_CDE, INV_CLAS_NM  From MST_INV_CLAS Where 1 = 1";
+            string sSql = "Select INV_CLAS_CDE, INV_CLAS_NM  From MST_INV_CLAS Where 1 = 1";
             if (pWhere != "")
             {
-                str = str + pWhere;
+                sSql = sSql + pWhere;
             }
             if (pAnt)
             {
                 // When pAnt is true, a pseudo class with code '@@@' is added; UNION also removes
                 // duplicate rows.
-                str = str + " Union Select '@@@', '抗生素' From Dual ";
+                sSql = sSql + " Union Select '@@@', '抗生素' From Dual ";
             }
-            str = str + " Order By INV_CLAS_CDE";
-            return Share.dbAccess.ExecuteDataTable(CommandType.Text, str);
+            sSql = sSql + " Order By INV_CLAS_CDE";
+            return Share.dbAccess.ExecuteDataTable(CommandType.Text, sSql);
         }
 
         public DataTable getInv_Class(string pWhere)

@@ -33,12 +33,10 @@ namespace Pas_Stat
         /// </summary>
         public string getStrData(string pSqlStr)
         {
-            string vresult;
             DataTable dt = Share.dbAccess.ExecuteDataTable(CommandType.Text, pSqlStr);
             if (dt == null || dt.Rows.Count <= 0)
                 return "";
-            vresult = dt.Rows[0][0].ToString();
-            return vresult;
+            return dt.Rows[0][0].ToString();
         }
         public string getSysDate(string pType)
         {
@@ -163,10 +161,9 @@ namespace Pas_Stat
         /// <param name="e"></param>
         public void edtNumeric_KeyPress(object sender, KeyPressEventArgs e)
         {
-            bool isControl = false;
-            isControl = char.IsNumber(e.KeyChar);
-            isControl = isControl || e.KeyChar == (char)8 || e.KeyChar == '\r' || e.KeyChar == '\t';
-            e.Handled = !isControl;
+            bool isAllowed = char.IsNumber(e.KeyChar);
+            isAllowed = isAllowed || e.KeyChar == (char)8 || e.KeyChar == '\r' || e.KeyChar == '\t';
+            e.Handled = !isAllowed;
         }
         /// <summary>
         /// 日期.

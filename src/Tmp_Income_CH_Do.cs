@@ -356,17 +356,17 @@ namespace Pas_Stat
 
             sSql += where;
 
-            Inc_Sum o = new Inc_Sum();
+            Inc_Sum incSum = new Inc_Sum();
             DataTable dt = Share.dbAccess.ExecuteDataTable(CommandType.Text, sSql);
             // 没有符合的行时 SUM 为空，各项保持 0
             if (dt != null && dt.Rows.Count > 0 && dt.Rows[0]["INC_SUM"] != DBNull.Value)
             {
-                o.inc_sum = decimal.Parse(dt.Rows[0]["INC_SUM"].ToString());
-                o.med_income = decimal.Parse(dt.Rows[0]["MED_INCOME"].ToString());
-                o.mtr_income = decimal.Parse(dt.Rows[0]["MTR_INCOME"].ToString());
+                incSum.inc_sum = decimal.Parse(dt.Rows[0]["INC_SUM"].ToString());
+                incSum.med_income = decimal.Parse(dt.Rows[0]["MED_INCOME"].ToString());
+                incSum.mtr_income = decimal.Parse(dt.Rows[0]["MTR_INCOME"].ToString());
             }
 
-            return o;
+            return incSum;
         }
 
         public DataTable getIncome0(string pBegin_Date, string pEnd_Date,
@@ -590,7 +590,7 @@ namespace Pas_Stat
             parm13.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(parm13);
 
-            int rowAffected = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             this._Error = parm13.Value.ToString();
             if (this._Error != "") return false;
             else return true;
@@ -615,7 +615,7 @@ namespace Pas_Stat
             parm13.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(parm13);
 
-            int rowAffected = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             this._Error = parm13.Value.ToString();
             if (this._Error != "") return false;
             else return true;
@@ -689,7 +689,7 @@ namespace Pas_Stat
             parm15.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(parm15);
 
-            int rowAffected = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             this._Error = parm15.Value.ToString();
             if (this._Error != "") return false;
             else return true;

@@ -76,8 +76,7 @@ namespace Pas_Stat
 
             szSql = szSql + " From " + szTables + " Where " + szCondition;
 
-            DataTable table = null;
-            table = Share.dbAccess.ExecuteDataTable(CommandType.Text, szSql);
+            DataTable table = Share.dbAccess.ExecuteDataTable(CommandType.Text, szSql);
 
             return table;
         }
@@ -124,8 +123,7 @@ namespace Pas_Stat
 
             szSql = szSql + " From " + szTables + " Where " + szCondition;
 
-            DataTable table = null;
-            table = Share.dbAccess.ExecuteDataTable(CommandType.Text, szSql);
+            DataTable table = Share.dbAccess.ExecuteDataTable(CommandType.Text, szSql);
 
             return table;
         }
@@ -182,7 +180,7 @@ namespace Pas_Stat
             pOut.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(pOut);
 
-            int rec = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             // Error is overwritten on every call, so it only describes the latest procedure run.
             _Error = pOut.Value.ToString();
 
@@ -222,7 +220,7 @@ namespace Pas_Stat
             pOut.Direction = ParameterDirection.Output;
             cmd.Parameters.Add(pOut);
 
-            int rec = cmd.ExecuteNonQuery();
+            cmd.ExecuteNonQuery();
             _Error = pOut.Value.ToString();
 
             if (_Error != "") return false;
