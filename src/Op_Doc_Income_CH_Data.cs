@@ -19,10 +19,8 @@ namespace Pas_Stat
         private string class_type;
         private PasBase pasBase;
 
-        private MST_Div mDiv = new MST_Div();
         private Tmp_Income_CH_Do tmpDo = new Tmp_Income_CH_Do();
         private SysUnit sysUnit = new SysUnit();
-        private Staff staff = new Staff();
 
         public Op_Doc_Income_CH_Data(string pDate_Type, string pDiv_Code, string pInOut_Type, string pClass_Type,
             string pBegin_Date, string pEnd_Date)
@@ -87,20 +85,18 @@ namespace Pas_Stat
             if (!tmpDo.InsertTmp_Inc_Sum_CH(class_type))
                 return false;
 
-            string tmpStr = "";
+            string sCode = "";
             if (class_type == "2")
-                tmpStr = "MST_INV_CLAS.INV_CLAS_CDE";
+                sCode = "MST_INV_CLAS.INV_CLAS_CDE";
             else
-                tmpStr = "MST_ACC_CLAS.ACC_CLAS_CDE";
+                sCode = "MST_ACC_CLAS.ACC_CLAS_CDE";
 
             // The end bound adds one day, so the whole end date is included, e.g.
             // 20240101..20240101 covers that full day.
             string strCls = "Select 1 From TMP_INCOME Where ACC_CLASS = {0} " +
                             "  And FEE_DATE >= TO_DATE('{1}', 'YYYYMMDD') " +
                             "  And FEE_DATE < TO_DATE('{2}', 'YYYYMMDD') + 1";
-            strCls = string.Format(strCls, tmpStr, sBegin_Date, sEnd_Date);
-
-            DataTable divTable = mDiv.getDivList(div_code);
+            strCls = string.Format(strCls, sCode, sBegin_Date, sEnd_Date);
 
             // listWhere limits the class columns to those with income in the range; it must be set
             // before the lists are filled.
@@ -138,7 +134,7 @@ namespace Pas_Stat
                     tmpWhere = string.Format(sqlStr, "TMP_INC_SUM");
                     // The false argument and extra filter pick the summed totals for just those
                     // unmatched divisions.
-                    System.Data.DataTable tmpTable = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", false, tmpWhere);
+                    DataTable tmpTable = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", false, tmpWhere);
                     decimal tmpAnt_Fee;
                     // 计算药品分类的总额
                     this.calcAccValue(tmp, table, out tmpAnt_Fee);
@@ -156,7 +152,7 @@ namespace Pas_Stat
                 // 计算药品分类的总额
                 this.calcAccValue(tmp, table, out tmpAnt_Fee1);
 
-                System.Data.DataTable tmpTable1 = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date);
+                DataTable tmpTable1 = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date);
                 if (tmpTable1 != null && tmpTable1.Rows.Count > 0)
                     calcTotal(tmp, tmpTable1.Rows[0], tmpAnt_Fee1);
             }
@@ -173,8 +169,8 @@ namespace Pas_Stat
             // Divisions absent from the cached lookup are left out entirely.
             if (pLevel == 1)
             {
-                System.Data.DataTable divTable = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", "", "DIV_CODE", "", "");
-                foreach (System.Data.DataRow row in divTable.Rows)
+                DataTable divTable = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", "", "DIV_CODE", "", "");
+                foreach (DataRow row in divTable.Rows)
                 {
                     string keyCode = row["DIV_CODE"].ToString();
                     if (pasBase.dctDiv.ContainsKey(keyCode))
@@ -191,7 +187,7 @@ namespace Pas_Stat
                         // "other" row.
                         string sqlStr = " And Not Exists (Select 1 From MST_STAF Where USR_ID = {0}.STAFF_CODE)";
                         string tmpWhere = string.Format(sqlStr, "TMP_INCOME");
-                        System.Data.DataTable table = tmpDo.getIncome(sBegin_Date, sEnd_Date, keyCode, "", "", "", tmpWhere);
+                        DataTable table = tmpDo.getIncome(sBegin_Date, sEnd_Date, keyCode, "", "", "", tmpWhere);
                         if (table != null && table.Rows.Count > 0)
                         {
                             NodeData tmp = new NodeData();
@@ -224,8 +220,8 @@ namespace Pas_Stat
             }
             else if (pLevel == 2)
             {
-                System.Data.DataTable divTable = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, pCode, "", "", "STAFF_CODE", "", "");
-                foreach (System.Data.DataRow row in divTable.Rows)
+                DataTable divTable = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, pCode, "", "", "STAFF_CODE", "", "");
+                foreach (DataRow row in divTable.Rows)
                 {
                     string keyCode = row["STAFF_CODE"].ToString();
                     // Staff not in the cached lookup get no node of their own; their amounts
@@ -237,7 +233,7 @@ namespace Pas_Stat
                         ch.Text = pasBase.dctStaff[ch.Code].staff_name;
 
                         pData.Add(ch);
-                        System.Data.DataTable table = tmpDo.getIncome(sBegin_Date, sEnd_Date, pCode, "", "", ch.Code, "");
+                        DataTable table = tmpDo.getIncome(sBegin_Date, sEnd_Date, pCode, "", "", ch.Code, "");
                         decimal tmpAnt_Fee;
                         // 计算药品分类的总额
                         this.calcAccValue(ch, table, out tmpAnt_Fee);
@@ -253,48 +249,43 @@ namespace Pas_Stat
         /// Fills the total columns. Example: inc_sum 1000, MED_INCOME 400, MTR_INCOME 100 gives
         /// [4]=600, [5]=500, [6]=40 (%).
         /// </summary>
-        private void calcTotal(NodeData pData, System.Data.DataRow pRow, decimal pAnt_Fee)
+        private void calcTotal(NodeData pData, DataRow pRow, decimal pAnt_Fee)
         {
             decimal[] totalValue = new decimal[totalSize];
             decimal inc_sum = 0;
-            // TryParse leaves 0 on null or unparsable values; the Parse that follows only repeats
-            // a successful parse.
-            if (decimal.TryParse(pRow["INC_SUM"].ToString(), out inc_sum))
-                inc_sum = decimal.Parse(pRow["INC_SUM"].ToString());
+            // TryParse leaves 0 on null or unparsable values.
+            decimal.TryParse(pRow["INC_SUM"].ToString(), out inc_sum);
 
-            decimal med_kousju = 0;         //口服药
-            if (decimal.TryParse(pRow["MED_INCOME"].ToString(), out med_kousju))
-                med_kousju = decimal.Parse(pRow["MED_INCOME"].ToString());
+            decimal med_income = 0;
+            decimal.TryParse(pRow["MED_INCOME"].ToString(), out med_income);
 
-            decimal med_zhusheji = 0;       //接受药
-            if (decimal.TryParse(pRow["MTR_INCOME"].ToString(), out med_zhusheji))
-                med_zhusheji = decimal.Parse(pRow["MTR_INCOME"].ToString());
+            decimal mtr_income = 0;
+            decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtr_income);
 
-            decimal med_ant = 0;            //抗菌药
-            if (decimal.TryParse(pRow["MT_INCOME1"].ToString(), out med_ant))
-                med_ant = decimal.Parse(pRow["MT_INCOME1"].ToString());
+            decimal mt_income1 = 0;
+            decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mt_income1);
 
             totalValue[0] = inc_sum;
-            totalValue[1] = med_kousju;
-            totalValue[2] = med_kousju - med_ant;
-            totalValue[3] = med_zhusheji;
-            totalValue[4] = inc_sum - med_kousju;
-            totalValue[5] = totalValue[4] - med_zhusheji;
+            totalValue[1] = med_income;
+            totalValue[2] = med_income - mt_income1;
+            totalValue[3] = mtr_income;
+            totalValue[4] = inc_sum - med_income;
+            totalValue[5] = totalValue[4] - mtr_income;
 
             // A zero base gives a ratio of 0 instead of a division by zero.
             if (inc_sum == 0)
                 totalValue[6] = 0;
             else
-                totalValue[6] = Math.Round((med_kousju * 100) / inc_sum);
+                totalValue[6] = Math.Round((med_income * 100) / inc_sum);
 
             // The antibiotic share column exists only when totalSize allows it, e.g. antibiotic
             // fee 80 of drug income 400 gives 20.
             if (totalSize > 7)
             {
-                if (med_kousju == 0)
+                if (med_income == 0)
                     totalValue[7] = 0;
                 else
-                    totalValue[7] = Math.Round((pAnt_Fee * 100) / med_kousju);
+                    totalValue[7] = Math.Round((pAnt_Fee * 100) / med_income);
             }
             pData.totalValue = totalValue;
         }
@@ -303,12 +294,12 @@ namespace Pas_Stat
         /// Places each class fee at its column index. Classes not in accList are dropped; a
         /// repeated class keeps the last fee.
         /// </summary>
-        private void calcAccValue(NodeData pData, System.Data.DataTable table, out decimal pAnt_Fee)
+        private void calcAccValue(NodeData pData, DataTable table, out decimal pAnt_Fee)
         {
             decimal[] accValue = new decimal[accNum];
             pAnt_Fee = 0;
 
-            foreach (System.Data.DataRow row in table.Rows)
+            foreach (DataRow row in table.Rows)
             {
                 string str = row["ACC_CLASS"].ToString();
                 int idx = accList.IndexOf(str);

@@ -25,7 +25,7 @@ namespace Pas_Stat
         private void btnCalc_Click(object sender, EventArgs e)
         {
             //数据加载提示框
-            DevExpress.Utils.WaitDialogForm frmBox = new DevExpress.Utils.WaitDialogForm("", "数据加载中，请稍候...");
+            WaitDialogForm frmBox = new WaitDialogForm("", "数据加载中，请稍候...");
             // The wait dialog is closed in finally so that an exception in DoWait, for example
             // from a bad date, does not leave it open.
             frmBox.Show();
@@ -271,8 +271,8 @@ namespace Pas_Stat
             //季度
             DataRow row;
             DataTable tableQuart = new DataTable();
-            tableQuart.Columns.Add("QUART", typeof(System.String));
-            tableQuart.Columns.Add("QUART0", typeof(System.String));
+            tableQuart.Columns.Add("QUART", typeof(String));
+            tableQuart.Columns.Add("QUART0", typeof(String));
             for (int i = 1; i <= 4; i++)
             {
                 row = tableQuart.NewRow();
@@ -294,8 +294,8 @@ namespace Pas_Stat
             cbxEndQuart.SelectedIndex = quart;
             //月份
             DataTable tableMonth = new DataTable();
-            tableMonth.Columns.Add("MONTH", typeof(System.String));
-            tableMonth.Columns.Add("MONTH0", typeof(System.String));
+            tableMonth.Columns.Add("MONTH", typeof(String));
+            tableMonth.Columns.Add("MONTH0", typeof(String));
             for (int i = 1; i <= 12; i++)
             {
                 row = tableMonth.NewRow();
