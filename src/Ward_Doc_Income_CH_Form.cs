@@ -683,7 +683,7 @@ namespace Pas_Stat
         {
             // The wait dialog is closed in finally so that it does not stay on screen if DoWait
             // throws.
-            DevExpress.Utils.WaitDialogForm wait = new DevExpress.Utils.WaitDialogForm("", "数据加载中，请稍候...");
+            WaitDialogForm wait = new WaitDialogForm("", "数据加载中，请稍候...");
             wait.Show();
             try
             {
@@ -834,7 +834,6 @@ namespace Pas_Stat
                 {
                     colProp = new ColProp();
                     colProp.Caption = incData.totalText[i];
-                    colProp.Width = 80;
                     colProp.Width = 100;
                     colProp.FormatString = "0.00";
                     colProp.FormatType = FormatType.Numeric;
@@ -913,7 +912,6 @@ namespace Pas_Stat
                 {
                     colProp = new ColProp();
                     colProp.Caption = incData.totalText[i];
-                    colProp.Width = 80;
                     colProp.Width = 100;
                     colProp.FormatString = "0.00";
                     colProp.FormatType = FormatType.Numeric;
@@ -1012,7 +1010,6 @@ namespace Pas_Stat
                 {
                     colProp = new ColProp();
                     colProp.Caption = incData.totalText[i];
-                    colProp.Width = 80;
                     colProp.Width = 100;
                     colProp.FormatString = "0.00";
                     colProp.FormatType = FormatType.Numeric;
@@ -1048,7 +1045,7 @@ namespace Pas_Stat
         {
             if (pData.hasChild)
             {
-                // Level-1 children are sorted by text and level-2 children by number, in place,
+                // Level-1 children are sorted by OrdStr and level-2 children by OrdInt, in place,
                 // before the tree is walked. Rows are then appended in that order, and later code
                 // relies on rows of one unit being next to each other.
                 switch (pData.Level)
@@ -1060,9 +1057,9 @@ namespace Pas_Stat
                         pData.Data.Sort(pData.CompareNodeInt);
                         break;
                 }
-                foreach (NodeData g in pData.Data)
+                foreach (NodeData child in pData.Data)
                 {
-                    FillData(g);
+                    FillData(child);
                 }
             }
             else
@@ -1116,8 +1113,7 @@ namespace Pas_Stat
             
             // 创建临时表
             DataTable tempDt = new DataTable();
-            tempDt.Clear();
-            tempDt.Columns.Add(new DataColumn("核算科目", Type.GetType("System.String")));
+            tempDt.Columns.Add(new DataColumn("核算科目", typeof(string)));
 
             for (int i = 0; i < dtMaster.Rows.Count; i++)
             {
@@ -1148,17 +1144,17 @@ namespace Pas_Stat
 
                 for (int i = 0; i < showTable.Rows.Count; i++)
                 {
-                    string str = showTable.Rows[i]["ACC_CLASS" + j].ToString();
+                    string cellText = showTable.Rows[i]["ACC_CLASS" + j].ToString();
                     // A whole-number decimal such as 1200 is padded to "1200.00" so that every
                     // cell in this string-typed table reads as two decimals. A value such as 12.5
                     // already holds a point and stays "12.5".
-                    if (!string.IsNullOrEmpty(str) && !str.Contains("."))
+                    if (!string.IsNullOrEmpty(cellText) && !cellText.Contains("."))
                     {
-                        str = str + ".00";
+                        cellText = cellText + ".00";
                     }
                     // This indexer expects a column named after the row's DIV_NAME to exist
                     // already; the column-building loop above is what has to supply it.
-                    dr[showTable.Rows[i]["DIV_NAME"].ToString()] = str;
+                    dr[showTable.Rows[i]["DIV_NAME"].ToString()] = cellText;
                 }
                 tempDt.Rows.Add(dr);
             }
@@ -1220,18 +1216,18 @@ namespace Pas_Stat
 
             DataRow dr;
             // 季度初始化
-            DataTable tmpDataTable1 = new DataTable();
-            tmpDataTable1.Columns.Add("QUART", typeof(string));
-            tmpDataTable1.Columns.Add("QUART0", typeof(string));
+            DataTable dtBeginQuart = new DataTable();
+            dtBeginQuart.Columns.Add("QUART", typeof(string));
+            dtBeginQuart.Columns.Add("QUART0", typeof(string));
             for (int i = 1; i <= 4; i++)
             {
-                dr = tmpDataTable1.NewRow();
+                dr = dtBeginQuart.NewRow();
                 dr["QUART"] = i.ToString();
                 dr["QUART0"] = i.ToString();
-                tmpDataTable1.Rows.Add(dr);
+                dtBeginQuart.Rows.Add(dr);
             }
 
-            cbxBeginQuart.DataSource = tmpDataTable1;
+            cbxBeginQuart.DataSource = dtBeginQuart;
             cbxBeginQuart.DisplayMember = "QUART0";
             cbxBeginQuart.ValueMember = "QUART";
             cbxBeginQuart.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -1239,37 +1235,37 @@ namespace Pas_Stat
 
             // Each combo gets its own copy of the table. If both were bound to one table they
             // would share a binding position, and changing one would move the other.
-            DataTable tmpDataTable2 = tmpDataTable1.Copy();
-            cbxEndQuart.DataSource = tmpDataTable2;
+            DataTable dtEndQuart = dtBeginQuart.Copy();
+            cbxEndQuart.DataSource = dtEndQuart;
             cbxEndQuart.DisplayMember = "QUART0";
             cbxEndQuart.ValueMember = "QUART";
             cbxEndQuart.DropDownStyle = ComboBoxStyle.DropDownList;
             cbxEndQuart.SelectedIndex = iQuat;
 
             // 月初始化
-            DataTable tmpDataTable3 = new DataTable();
-            tmpDataTable3.Columns.Add("MONTH", typeof(string));
-            tmpDataTable3.Columns.Add("MONTH0", typeof(string));
+            DataTable dtBeginMonth = new DataTable();
+            dtBeginMonth.Columns.Add("MONTH", typeof(string));
+            dtBeginMonth.Columns.Add("MONTH0", typeof(string));
             for (int i = 1; i <= 12; i++)
             {
-                dr = tmpDataTable3.NewRow();
+                dr = dtBeginMonth.NewRow();
                 // MONTH is zero-padded, for example "05", because it is the value handed to
                 // getMonthBegin and getMonthEnd, while MONTH0 is the unpadded label shown to the
                 // user.
                 if (i < 10) dr["MONTH"] = "0" + i.ToString();
                 else dr["MONTH"] = i.ToString();
                 dr["MONTH0"] = i.ToString();
-                tmpDataTable3.Rows.Add(dr);
+                dtBeginMonth.Rows.Add(dr);
             }
 
-            cbxBeginMonth.DataSource = tmpDataTable3;
+            cbxBeginMonth.DataSource = dtBeginMonth;
             cbxBeginMonth.DisplayMember = "MONTH0";
             cbxBeginMonth.ValueMember = "MONTH";
             cbxBeginMonth.DropDownStyle = ComboBoxStyle.DropDownList;
             cbxBeginMonth.SelectedIndex = iMonth;
 
-            DataTable tmpDataTable4 = tmpDataTable3.Copy();
-            cbxEndMonth.DataSource = tmpDataTable4;
+            DataTable dtEndMonth = dtBeginMonth.Copy();
+            cbxEndMonth.DataSource = dtEndMonth;
             cbxEndMonth.DisplayMember = "MONTH0";
             cbxEndMonth.ValueMember = "MONTH";
             cbxEndMonth.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -1285,19 +1281,19 @@ namespace Pas_Stat
             {
                 // The export goes from the view of the currently selected tab only, so a tab that
                 // has not been computed exports as it stands.
-                XlsExportOptions xlsOPtions = new XlsExportOptions(true, true);//Export option
+                XlsExportOptions xlsOptions = new XlsExportOptions(true, true);//Export option
                 String fn = dlgSave.FileName;
                 if (tabControl1.SelectedIndex == 0)
                 {
-                    gridView1.ExportToXls(fn, xlsOPtions);
+                    gridView1.ExportToXls(fn, xlsOptions);
                 }
                 if (tabControl1.SelectedIndex == 1)
                 {
-                    gridView2.ExportToXls(fn, xlsOPtions);
+                    gridView2.ExportToXls(fn, xlsOptions);
                 }
                 if (tabControl1.SelectedIndex == 2)
                 {
-                    gridView3.ExportToXls(fn, xlsOPtions);
+                    gridView3.ExportToXls(fn, xlsOptions);
                 }
             }
         }
@@ -1340,14 +1336,14 @@ namespace Pas_Stat
         /// </summary>
         private string FullText(NodeData pData)
         {
-            string tmpStr = "";
+            string prefix = "";
             if (pData.parentData != null)
             {
-                tmpStr = FullText(pData.parentData);
+                prefix = FullText(pData.parentData);
             }
-            if (tmpStr != "" && pData.Text != "")
-                tmpStr = tmpStr + "-";
-            return tmpStr + pData.Text;
+            if (prefix != "" && pData.Text != "")
+                prefix = prefix + "-";
+            return prefix + pData.Text;
         }
         #endregion
 
