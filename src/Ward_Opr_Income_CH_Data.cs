@@ -19,10 +19,8 @@ namespace Pas_Stat
         private string class_type;
         private PasBase pasBase;
 
-        private MST_Div mDiv = new MST_Div();
         private Tmp_Income_CH_Do tmpDo = new Tmp_Income_CH_Do();
         private SysUnit sysUnit = new SysUnit();
-        private Staff staff = new Staff();
 
         /// <summary>
         /// The base class receives the caller's date range. sBegin_Date and sEnd_Date are set here
@@ -86,25 +84,24 @@ namespace Pas_Stat
             if (!tmpDo.InsertTmp_Inc_Sum_CH(class_type))
                 return false;
 
-            string s = "";
+            string accColumn;
             // Class type "2" groups by invoice class. Any other value groups by account class.
             if (class_type == "2")
             {
-                s = "MST_INV_CLAS.INV_CLAS_CDE";
+                accColumn = "MST_INV_CLAS.INV_CLAS_CDE";
             }
             else
             {
-                s = "MST_ACC_CLAS.ACC_CLAS_CDE";
+                accColumn = "MST_ACC_CLAS.ACC_CLAS_CDE";
             }
             // The end bound is "< end + 1" so the whole end day is included. For example, 20240101
             // to 20240101 covers one full day.
             string where = "Select 1 From TMP_INCOME Where ACC_CLASS = {0}"
                 + "   And FEE_DATE >= TO_DATE('{1}', 'YYYYMMDD')"
                 + "   And FEE_DATE < TO_DATE('{2}', 'YYYYMMDD') + 1";
-            where = string.Format(where, s,
+            where = string.Format(where, accColumn,
                 sBegin_Date, sEnd_Date);
 
-            DataTable divTable = mDiv.getDivList(this.div_code);
             where = string.Format(" And Exists ({0})", where);
             listWhere = where;
 
@@ -127,8 +124,8 @@ namespace Pas_Stat
                 string curNotDiv;
 
                 curNotDiv = string.Format(strNotDiv, "TMP_INCOME");
-                DataTable table0 = tmpDo.getIncome(sBegin_Date, sEnd_Date, "", "", "", "", curNotDiv);
-                if (table0 != null && table0.Rows.Count > 0)
+                DataTable otherIncome = tmpDo.getIncome(sBegin_Date, sEnd_Date, "", "", "", "", curNotDiv);
+                if (otherIncome != null && otherIncome.Rows.Count > 0)
                 {
                     NodeData data = new NodeData();
                     // "--@" marks the bucket for income whose division is not in MST_DIV.
@@ -139,11 +136,11 @@ namespace Pas_Stat
                     nodeData.Add(data);
 
                     curNotDiv = string.Format(strNotDiv, "TMP_INC_SUM");
-                    DataTable table = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", false, curNotDiv);
+                    DataTable otherSum = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, "", "", false, curNotDiv);
                     decimal ant_fee;
-                    calcAccValue(data, table0, out ant_fee);
-                    if (table != null && table.Rows.Count > 0)
-                        calcTotal(data, table.Rows[0], ant_fee);
+                    calcAccValue(data, otherIncome, out ant_fee);
+                    if (otherSum != null && otherSum.Rows.Count > 0)
+                        calcTotal(data, otherSum.Rows[0], ant_fee);
                 }
 
                 NodeData totalData = new NodeData();
@@ -153,12 +150,12 @@ namespace Pas_Stat
                 totalData.Text = "总计";
                 nodeData.Add(totalData);
 
-                DataTable table1 = tmpDo.getIncome(sBegin_Date, sEnd_Date);
-                decimal ant_fee1;
-                calcAccValue(totalData, table1, out ant_fee1);
-                DataTable table2 = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date);
-                if (table2 != null && table2.Rows.Count > 0)
-                    calcTotal(totalData, table2.Rows[0], ant_fee1);
+                DataTable totalIncome = tmpDo.getIncome(sBegin_Date, sEnd_Date);
+                decimal total_ant_fee;
+                calcAccValue(totalData, totalIncome, out total_ant_fee);
+                DataTable totalSum = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date);
+                if (totalSum != null && totalSum.Rows.Count > 0)
+                    calcTotal(totalData, totalSum.Rows[0], total_ant_fee);
             }
             return true;
         }
@@ -193,9 +190,9 @@ namespace Pas_Stat
 
                         string strNotDept = " And Not Exists (Select 1 From IPM_DEPT Where DEPT_CDE = {0}.DEPT_CODE)";
                         string curNotDept = string.Format(strNotDept, "TMP_INCOME");
-                        DataTable table3 = tmpDo.getIncome(sBegin_Date, sEnd_Date, code, "", "", "", curNotDept);
+                        DataTable otherIncome = tmpDo.getIncome(sBegin_Date, sEnd_Date, code, "", "", "", curNotDept);
                         NodeData data1;
-                        if (table3 != null && table3.Rows.Count > 0)
+                        if (otherIncome != null && otherIncome.Rows.Count > 0)
                         {
                             data1 = new NodeData();
                             data1.Code = "--@";
@@ -207,7 +204,7 @@ namespace Pas_Stat
 
                             curNotDept = string.Format(strNotDept, "TMP_INC_SUM");
                             table = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, code, "", "", "", "", curNotDept);
-                            calcAccValue(data1, table3, out ant_fee);
+                            calcAccValue(data1, otherIncome, out ant_fee);
 
                             if (table != null && table.Rows.Count > 0)
                                 calcTotal(data1, table.Rows[0], ant_fee);
@@ -245,8 +242,8 @@ namespace Pas_Stat
 
                         string strNotStaff = " And Not Exists (Select 1 From MST_STAF Where USR_ID = {0}.STAFF_CODE)";
                         string curNotStaff = string.Format(strNotStaff, "TMP_INCOME");
-                        DataTable table0 = tmpDo.getIncome(sBegin_Date, sEnd_Date, pCode, code, "", "", curNotStaff);
-                        if (table0 != null && table0.Rows.Count > 0)
+                        DataTable otherIncome = tmpDo.getIncome(sBegin_Date, sEnd_Date, pCode, code, "", "", curNotStaff);
+                        if (otherIncome != null && otherIncome.Rows.Count > 0)
                         {
                             NodeData data1 = new NodeData();
                             data1.Code = "--@";
@@ -255,7 +252,7 @@ namespace Pas_Stat
 
                             curNotStaff = string.Format(strNotStaff, "TMP_INC_SUM");
                             table = tmpDo.getInc_Sum(sBegin_Date, sEnd_Date, pCode, code, "", "", "", curNotStaff);
-                            calcAccValue(data1, table0, out ant_fee);
+                            calcAccValue(data1, otherIncome, out ant_fee);
 
                             if (table != null && table.Rows.Count > 0)
                                 calcTotal(data1, table.Rows[0], ant_fee);
@@ -311,20 +308,16 @@ namespace Pas_Stat
             decimal[] totalValue = new decimal[totalSize];
 
             decimal inc_sum = 0;
-            if (decimal.TryParse(pRow["INC_SUM"].ToString(), out inc_sum))
-                inc_sum = decimal.Parse(pRow["INC_SUM"].ToString());
+            decimal.TryParse(pRow["INC_SUM"].ToString(), out inc_sum);
 
             decimal med_sum = 0;
-            if (decimal.TryParse(pRow["MED_INCOME"].ToString(), out med_sum))
-                med_sum = decimal.Parse(pRow["MED_INCOME"].ToString());
+            decimal.TryParse(pRow["MED_INCOME"].ToString(), out med_sum);
 
             decimal mtr_sum = 0;
-            if (decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtr_sum))
-                mtr_sum = decimal.Parse(pRow["MTR_INCOME"].ToString());
+            decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtr_sum);
 
             decimal mt1_sum = 0;
-            if (decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mt1_sum))
-                mt1_sum = decimal.Parse(pRow["MT_INCOME1"].ToString());
+            decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mt1_sum);
 
 
             totalValue[0] = inc_sum;

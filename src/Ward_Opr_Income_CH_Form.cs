@@ -568,7 +568,7 @@ namespace Pas_Stat
         }
 		#endregion
 
-        private void btnCalc_Click(object sender, System.EventArgs e)
+        private void btnCalc_Click(object sender, EventArgs e)
         {
             // The wait dialog is closed in finally, so it also goes away if loading throws.
             DevExpress.Utils.WaitDialogForm wDialog = new DevExpress.Utils.WaitDialogForm("", "数据加载中，请稍候...");
@@ -641,25 +641,25 @@ namespace Pas_Stat
                         };
 
             string div_Code = edtDiv_Code.Text.Trim();
-            string div_Code_Node = "1";
-            string amount_Node = "1";
+            string inoutType = "1";
+            string classType = "1";
 
             // Counting method mapping, with the codes passed as strings: index 0 gives 1/1, index
             // 1 gives 2/1, and index 2 gives 2/2.
             if (cbxCount_Type.SelectedIndex == 1)
             {
-                div_Code_Node = "2";
-                amount_Node = "1";
+                inoutType = "2";
+                classType = "1";
             }
             else
                 if (cbxCount_Type.SelectedIndex == 2)
                 {
-                    div_Code_Node = "2";
-                    amount_Node = "2";
+                    inoutType = "2";
+                    classType = "2";
 
                 }
 
-            incData = new Ward_Opr_Income_CH_Data(statDate, div_Code, div_Code_Node,amount_Node, dateBeginI, dateEndI);
+            incData = new Ward_Opr_Income_CH_Data(statDate, div_Code, inoutType,classType, dateBeginI, dateEndI);
 
             // If the search fails, the method returns before touching dtMaster or the grid, so the
             // previous result stays on screen.
@@ -680,7 +680,7 @@ namespace Pas_Stat
             ColProp prop;
 
 
-            // Read from the data tree. It is stored here but not used by the shown methods.
+            // Taken from the data tree and stored. Nothing in this form reads iLevels.
             iLevels = node.Levels;
 
             prop = new ColProp();
@@ -745,7 +745,6 @@ namespace Pas_Stat
             {
                 prop = new ColProp();
                 prop.Caption = incData.totalText[i];
-                prop.Width = 80;
                 prop.Width = 100;
                 prop.FormatString = "0.00";
                 prop.FormatType = DevExpress.Utils.FormatType.Numeric;
@@ -791,7 +790,7 @@ namespace Pas_Stat
 
         private void FillData(NodeData pData)
         {
-            // Only leaf nodes become rows. Inner nodes are sorted first so their children are
+            // Only leaf nodes become rows. Level-1 and level-2 nodes sort their children, which are
             // emitted in that order. The CellMerge handler merges only adjacent equal cells, so
             // this order keeps each unit's and ward's rows together.
             if (pData.hasChild)
@@ -841,7 +840,7 @@ namespace Pas_Stat
                 {
                     // Zero amounts are stored as DBNull so those cells show blank instead of 0.00.
                     if (pData.valueList[i] == 0)
-                        row["ACC_CLASS" + i] = System.DBNull.Value;
+                        row["ACC_CLASS" + i] = DBNull.Value;
                     else
                         row["ACC_CLASS" + i] = pData.valueList[i];
                 }
@@ -849,7 +848,7 @@ namespace Pas_Stat
                 for (int i = 0; i < pData.totalValue.Length; i++)
                 {
                     if (pData.totalValue[i] == 0)
-                        row["TOTAL" + i] = System.DBNull.Value;
+                        row["TOTAL" + i] = DBNull.Value;
                     else
                         row["TOTAL" + i] = pData.totalValue[i];
                 }
@@ -863,7 +862,7 @@ namespace Pas_Stat
         }
 
         SysUnit sysUnit = new SysUnit();
-        private void Ward_Opr_Income_CH_Form_Load(object sender, System.EventArgs e)
+        private void Ward_Opr_Income_CH_Form_Load(object sender, EventArgs e)
         {
             // Year fields take only keys accepted by sysUnit.edtNumeric_KeyPress. Together with
             // MaxLength 4, this limits what the user can type.
@@ -885,19 +884,19 @@ namespace Pas_Stat
             cbxCount_Type.SelectedIndex = 0;
             gridView1.OptionsDetail.ShowDetailTabs = false;
 
-            DateTime t_date = Share.Global.GetSysdate();
+            DateTime sysDate = Share.Global.GetSysdate();
 
             // Both day fields start at the system date returned by Share.Global.GetSysdate, in
             // yyyy-MM-dd form, which the dash removal in DoWait expects.
-            edtBeginDate.Text = t_date.ToString("yyyy-MM-dd");
+            edtBeginDate.Text = sysDate.ToString("yyyy-MM-dd");
             edtEndDate.Text = edtBeginDate.Text;
 
 
-            string thisYear = t_date.Year.ToString();
+            string thisYear = sysDate.Year.ToString();
 
             // Month index starts at 0 so it matches the combo's SelectedIndex. For example, month
             // 8 gives index 7 and quarter index 7 / 3 = 2, which selects quarter "3".
-            int thisMonth = t_date.Month - 1;  //从0开始
+            int thisMonth = sysDate.Month - 1;  //从0开始
 
             int thisQuart = thisMonth / 3;
 
@@ -938,9 +937,9 @@ namespace Pas_Stat
             // Each combo gets its own copy of the table. Two combos bound to the same DataTable
             // share one currency position in the form's BindingContext, so changing the begin
             // choice would also move the end choice.
-            DataTable t_dtq = dtQuart.Copy();
+            DataTable dtEndQuart = dtQuart.Copy();
 
-            cbxEndQuart.DataSource = t_dtq;
+            cbxEndQuart.DataSource = dtEndQuart;
             cbxEndQuart.DisplayMember = "QUART0";
             cbxEndQuart.ValueMember = "QUART";
             cbxEndQuart.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -969,9 +968,9 @@ namespace Pas_Stat
 
 
             // A separate copy is used for the same reason as the quarter tables.
-            DataTable t_dt = dtMonth.Copy();
+            DataTable dtEndMonth = dtMonth.Copy();
 
-            cbxEndMonth.DataSource = t_dt;
+            cbxEndMonth.DataSource = dtEndMonth;
             cbxEndMonth.DisplayMember = "MONTH0";
             cbxEndMonth.ValueMember = "MONTH";
             cbxEndMonth.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -982,7 +981,7 @@ namespace Pas_Stat
             gridView1.OptionsView.AllowCellMerge = true;
         }
 
-        private void btnExport_Click(object sender, System.EventArgs e)
+        private void btnExport_Click(object sender, EventArgs e)
         {
             if (dlgSave.ShowDialog() == DialogResult.OK)
             {
@@ -995,7 +994,7 @@ namespace Pas_Stat
             }
         }
 
-        private void btnExit_Click(object sender, System.EventArgs e)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -1029,20 +1028,20 @@ namespace Pas_Stat
         {
             // Builds the text of a node and all its ancestors, root first, joined by "-". Empty
             // texts add no separator, so "A", "", "C" gives "A-C".
-            string t_txt = "";
+            string prefix = "";
 
             if (pData.parentData != null)
             {
-                t_txt = FullText(pData.parentData);
+                prefix = FullText(pData.parentData);
             }
 
-            if ((t_txt != "") && (pData.Text != "")) t_txt += "-";
+            if ((prefix != "") && (pData.Text != "")) prefix += "-";
 
-            return t_txt + pData.Text;
+            return prefix + pData.Text;
         }
 
         #region 列输入过滤
-        private void edtDiv_Code_DoubleClick(object sender, System.EventArgs e)
+        private void edtDiv_Code_DoubleClick(object sender, EventArgs e)
         {
             FindDiv();
         }
@@ -1055,11 +1054,11 @@ namespace Pas_Stat
 
         private void FindDiv(string pValue)
         {
-            System.Data.DataRow row;
+            DataRow row;
             // On failure the code and name fields keep their current values.
             if (!sysUnit.SelDiv(pValue, out row))
             {
-                System.Windows.Forms.MessageBox.Show("查找科室失败！");
+                MessageBox.Show("查找科室失败！");
             }
             else
             {
@@ -1068,18 +1067,18 @@ namespace Pas_Stat
             }
         }
 
-        private void edtDiv_Code_TextChanged(object sender, System.EventArgs e)
+        private void edtDiv_Code_TextChanged(object sender, EventArgs e)
         {
             // Clearing the code also clears the read-only name, so a name is never left showing
             // without its code.
             if (edtDiv_Code.Text.Trim() == "") edtDiv_Name.Text = "";
         }
 
-        private void edtDiv_Code_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void edtDiv_Code_KeyDown(object sender, KeyEventArgs e)
         {
             // Enter looks up the unit by the typed code and fills in both the code and the name
             // from the chosen row.
-            if (e.KeyCode == System.Windows.Forms.Keys.Enter)
+            if (e.KeyCode == Keys.Enter)
                 FindDiv(edtDiv_Code.Text.Trim());
         }
         #endregion
