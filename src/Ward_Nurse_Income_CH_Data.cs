@@ -9,8 +9,8 @@ namespace Pas_Stat
 	/// </summary>
 	public class Ward_Nurse_Income_CH_Data : Inc_Sum_Data
 	{
-		string sBegin_Date;		// 开始日期
-		string sEnd_Date;		// 结束日期
+		string sBegin_Date;		// 开始日期（当天系统日期）
+		string sEnd_Date;		// 结束日期（当天系统日期）
 		string date_type;
 		string dept_code;
 		int inc_type;
@@ -18,12 +18,9 @@ namespace Pas_Stat
 		string inout_type;
 		string class_type;
 		
-		MST_Div mDiv = new MST_Div();
-
 		PasBase pasBase;
 		Tmp_Income_CH_Do tmpDo = new Tmp_Income_CH_Do();
 		SysUnit sysUnit = new SysUnit();
-		Staff staff = new Staff();
 
 
 		public Ward_Nurse_Income_CH_Data(string pDate_Type, string pDept_Code, string pInOut_Type, string pClass_Type, string pBegin_Date, string pEnd_Date) : 
@@ -87,8 +84,6 @@ namespace Pas_Stat
 				"  And FEE_DATE >= TO_DATE('{1}', 'YYYYMMDD') " +
 				"  And FEE_DATE < TO_DATE('{2}', 'YYYYMMDD') + 1";			
 			subSql = string.Format(subSql, sAcc, sBegin_Date, sEnd_Date);
-
-			DataTable iList = mDiv.getDivList(dept_code);
 
 			subSql = string.Format(" And Exists ({0})", subSql);
 			listWhere = subSql;
@@ -155,7 +150,7 @@ namespace Pas_Stat
 		/// </summary>
 		/// <param name="pData">父节点</param>
 		/// <param name="pLevel">当前层</param>
-		/// <param name="pCode">其他代码</param>
+		/// <param name="pCode">父节点代码</param>
 		/// <returns></returns>
 		private bool Search(NodeData pData, int pLevel, string pCode)
 		{
@@ -243,7 +238,7 @@ namespace Pas_Stat
 						if (!Search(childData, 3, childData.Code))
 							return false;
 
-						// 以下计算除科室代码以外的OTHER值				
+						// 以下计算除人员代码以外的OTHER值				
 						field = " And Not Exists (Select 1 From MST_STAF Where USR_ID = {0}.STAFF_CODE)";
 						field = string.Format(field, "TMP_INCOME");
 
@@ -312,24 +307,20 @@ namespace Pas_Stat
 	
 			// 收入合计
 			decimal incSum = 0;
-			if (decimal.TryParse(pRow["INC_SUM"].ToString(), out incSum))
-				incSum = decimal.Parse(pRow["INC_SUM"].ToString());
+			decimal.TryParse(pRow["INC_SUM"].ToString(), out incSum);
 
 			// 医疗收入
 			// 药品 -- 医疗收入(不含门诊挂号诊金)
 			decimal medIn = 0;
-			if (decimal.TryParse(pRow["MED_INCOME"].ToString(), out medIn))
-				medIn = decimal.Parse(pRow["MED_INCOME"].ToString());
+			decimal.TryParse(pRow["MED_INCOME"].ToString(), out medIn);
 
 			// 医材
 			decimal mtrIn = 0;
-			if (decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtrIn))
-				mtrIn = decimal.Parse(pRow["MTR_INCOME"].ToString());
+			decimal.TryParse(pRow["MTR_INCOME"].ToString(), out mtrIn);
 
 			// 其它医疗收入 -- 医院发生的其它医疗费用
 			decimal mtIn1 = 0;
-			if (decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mtIn1))
-				mtIn1 = decimal.Parse(pRow["MT_INCOME1"].ToString());
+			decimal.TryParse(pRow["MT_INCOME1"].ToString(), out mtIn1);
 
 				
 			totValue[0] = incSum;				// 收入合计

@@ -71,7 +71,7 @@ namespace Pas_Stat
         private void btnCalc_Click(object sender, EventArgs e)
         {
             // The wait dialog is closed in finally, so it also closes if loading throws.
-            DevExpress.Utils.WaitDialogForm dialog = new DevExpress.Utils.WaitDialogForm("", "数据加载中，请稍候...");
+            WaitDialogForm dialog = new WaitDialogForm("", "数据加载中，请稍候...");
             dialog.Show();
             try
             {
@@ -85,17 +85,16 @@ namespace Pas_Stat
 
         public void DoWait()
         {
-            string countType = "4";
+            string dateType = "4";
 
             string begin_date = "";
             string end_date = "";
 
             // The radio buttons are tested in order date, month, quarter, year, and the first
-            // checked one wins. If none is checked, countType stays "4" and both dates stay empty.
-            bool flag = !this.rdoDate.Checked;
-            if (!flag)
+            // checked one wins. If none is checked, dateType stays "4" and both dates stay empty.
+            if (this.rdoDate.Checked)
             {
-                countType = "4";
+                dateType = "4";
                 this.dateBegin = this.edtBeginDate.Text.Trim();
                 this.dateEnd = this.edtEndDate.Text.Trim();
                 // Date mode sends the typed text with its dashes removed, so "2020-01-31" becomes
@@ -105,11 +104,10 @@ namespace Pas_Stat
             }
             else
             {
-                flag = !this.rdoMonth.Checked;
-                if (!flag)
+                if (this.rdoMonth.Checked)
                 {
                     ///按月度
-                    countType = "3";
+                    dateType = "3";
                     begin_date = sysUnit.getMonthBegin(this.edtBeginYear2.Text.Trim(), this.cbxBeginMonth.SelectedValue.ToString());
                     end_date = sysUnit.getMonthEnd(this.edtEndYear2.Text.Trim(), this.cbxEndMonth.SelectedValue.ToString());
                     this.dateBegin = this.edtBeginYear2.Text.Trim() + "年" + this.cbxBeginMonth.SelectedValue.ToString() + "月";
@@ -117,12 +115,11 @@ namespace Pas_Stat
                 }
                 else
                 {
-                    flag = !this.rdoQurat.Checked;
-                    if (!flag)
+                    if (this.rdoQurat.Checked)
                     {
                         ///按季度
-                        countType = "2";
-                        // int.Parse throws if the quarter combo has no selected value.
+                        dateType = "2";
+                        // This throws if the quarter combo has no selected value.
                         begin_date = sysUnit.getQuartBegin(edtBeginYear1.Text.Trim(), int.Parse(this.cbxBeginQuart.SelectedValue.ToString()));
                         end_date = sysUnit.getQuartEnd(edtEndYear1.Text.Trim(), int.Parse(this.cbxEndQuart.SelectedValue.ToString()));
                         this.dateBegin = this.edtBeginYear1.Text.Trim() + "年第" + this.cbxBeginQuart.SelectedValue.ToString() + "季度";
@@ -130,11 +127,10 @@ namespace Pas_Stat
                     }
                     else
                     {
-                        flag = !this.rdoYear.Checked;
-                        if (!flag)
+                        if (this.rdoYear.Checked)
                         {
                             ///按年度
-                            countType = "1";
+                            dateType = "1";
                             begin_date = sysUnit.getYearBegin(this.edtBeginYear.Text.Trim());
                             end_date = sysUnit.getYearEnd(this.edtEndYear.Text.Trim());
                             this.dateBegin = this.edtBeginYear.Text.Trim() + "年";
@@ -147,28 +143,27 @@ namespace Pas_Stat
             string pDept_Code = edtDept_Code.Text.Trim();
 
             ///按科目统计，按费用发生额
-            string item_type = "1";
-            string valueType = "1";
+            string inOutType = "1";
+            string classType = "1";
             // Index 0 keeps the defaults "1"/"1". Index 1 maps to "2"/"1" and index 2 to "2"/"2",
             // which matches the order of the three items loaded into cbxCount_Type.
             if (this.cbxCount_Type.SelectedIndex == 1)
             {
-                item_type = "2";
-                valueType = "1";
+                inOutType = "2";
+                classType = "1";
             }
             else if (this.cbxCount_Type.SelectedIndex == 2)
             {
-                item_type = "2";
-                valueType = "2";
+                inOutType = "2";
+                classType = "2";
             }
 
             // A new data object is built on every run. The grid is then rebuilt from its nodeData,
             // accNameList and totalText.
-            incData = new Ward_Nurse_Income_CH_Data(countType, pDept_Code, item_type, valueType, begin_date, end_date);
+            incData = new Ward_Nurse_Income_CH_Data(dateType, pDept_Code, inOutType, classType, begin_date, end_date);
 
-            flag = incData.Search();
             // On failure the previous dtMaster and grid contents stay as they were.
-            if (!flag)
+            if (!incData.Search())
             {
                 MessageBox.Show("加载数据失败！");
                 return;
@@ -187,38 +182,38 @@ namespace Pas_Stat
             fstcolStyle.Width = 100;
             fstcolStyle.Fixed = FixedStyle.Left;
             myColStyles.Add(fstcolStyle);
-            dtMaster.Columns.Add("DEPT_NAME", typeof(System.String));
+            dtMaster.Columns.Add("DEPT_NAME", typeof(string));
 
             fstcolStyle = new ColProp();
             fstcolStyle.Caption = "核算单元";
             fstcolStyle.Width = 100;
             fstcolStyle.Fixed = FixedStyle.Left;
             myColStyles.Add(fstcolStyle);
-            dtMaster.Columns.Add("DIV_NAME", typeof(System.String));
+            dtMaster.Columns.Add("DIV_NAME", typeof(string));
 
             fstcolStyle = new ColProp();
             fstcolStyle.Caption = "医生";
             fstcolStyle.Width = 100;
             fstcolStyle.Fixed = FixedStyle.Left;
             myColStyles.Add(fstcolStyle);
-            dtMaster.Columns.Add("STAFF_NAME", typeof(System.String));
+            dtMaster.Columns.Add("STAFF_NAME", typeof(string));
 
             // The three code columns are added after the name columns and hidden. The order still
             // has to match the DataTable columns added alongside them.
             fstcolStyle = new ColProp();
             fstcolStyle.Visible = false;
             myColStyles.Add(fstcolStyle);
-            dtMaster.Columns.Add("DIV_CODE", typeof(System.String));
+            dtMaster.Columns.Add("DIV_CODE", typeof(string));
 
             fstcolStyle = new ColProp();
             fstcolStyle.Visible = false;
             myColStyles.Add(fstcolStyle);
-            dtMaster.Columns.Add("DEPT_CODE", typeof(System.String));
+            dtMaster.Columns.Add("DEPT_CODE", typeof(string));
 
             fstcolStyle = new ColProp();
             fstcolStyle.Visible = false;
             myColStyles.Add(fstcolStyle);
-            dtMaster.Columns.Add("STAFF_CODE", typeof(System.String));
+            dtMaster.Columns.Add("STAFF_CODE", typeof(string));
 
             for (int k = 0; k < incData.accNum; k++)
             {
@@ -229,21 +224,19 @@ namespace Pas_Stat
                 fstcolStyle.FormatType = FormatType.Numeric;
                 fstcolStyle.AllowAutoFilter = false;
                 myColStyles.Add(fstcolStyle);
-                dtMaster.Columns.Add("ACC_CLASS" + k, typeof(System.Decimal));
+                dtMaster.Columns.Add("ACC_CLASS" + k, typeof(decimal));
             }
 
             for (int k = 0; k < incData.totalSize; k++)
             {
                 fstcolStyle = new ColProp();
                 fstcolStyle.Caption = incData.totalText[k];
-                fstcolStyle.Width = 80;
-                // The second assignment wins, so total columns are 100 wide.
                 fstcolStyle.Width = 100;
                 fstcolStyle.FormatString = "0.00";
                 fstcolStyle.FormatType = FormatType.Numeric;
                 fstcolStyle.AllowAutoFilter = false;
                 myColStyles.Add(fstcolStyle);
-                dtMaster.Columns.Add("TOTAL" + k, typeof(System.Decimal));
+                dtMaster.Columns.Add("TOTAL" + k, typeof(decimal));
             }
 
             iIndex = 0;
@@ -464,8 +457,7 @@ namespace Pas_Stat
 
         private void btnExport_Click(object sender, EventArgs e)
         {
-            bool flag = this.dlgSave.ShowDialog() == DialogResult.OK;
-            if (flag)
+            if (this.dlgSave.ShowDialog() == DialogResult.OK)
             {
                 // The two flags are passed positionally to the XlsExportOptions constructor.
                 XlsExportOptions options = new XlsExportOptions(true, true);
@@ -530,8 +522,7 @@ namespace Pas_Stat
             DataRow dr;
             // If the lookup fails, a message is shown and the code and name fields keep their
             // values.
-            bool flag = !this.sysUnit.SelDept(pValue, out dr);
-            if (flag)
+            if (!this.sysUnit.SelDept(pValue, out dr))
             {
                 MessageBox.Show("查找病区失败！");
             }
@@ -546,8 +537,7 @@ namespace Pas_Stat
         {
             // Clearing the code also clears the shown name, so a stale ward name does not stay
             // beside an empty code.
-            bool flag = this.edtDept_Code.Text.Trim() == "";
-            if (flag)
+            if (this.edtDept_Code.Text.Trim() == "")
             {
                 this.edtDept_Name.Text = "";
             }
@@ -555,8 +545,7 @@ namespace Pas_Stat
 
         private void edtDept_Code_KeyDown(object sender, KeyEventArgs e)
         {
-            bool flag = e.KeyCode == Keys.Return;
-            if (flag)
+            if (e.KeyCode == Keys.Return)
             {
                 this.FindDept(this.edtDept_Code.Text.Trim());
             }
@@ -564,8 +553,7 @@ namespace Pas_Stat
 
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing && components != null;
-            if (flag)
+            if (disposing && components != null)
             {
                 components.Dispose();
             }
