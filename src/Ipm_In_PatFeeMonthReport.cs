@@ -25,12 +25,12 @@ namespace Pas_Stat
         /// Total prepaid deposits for the selected month; reset before each retrieval and passed to
         /// the summary report as pre_amt.
         /// </summary>
-        private decimal dPre_Amt = Convert.ToDecimal((int) 0);
+        private decimal dPre_Amt = 0m;
         /// <summary>
         /// Grand total of all category amounts; it accumulates across rows, so it must be zeroed
         /// before each retrieval or totals double.
         /// </summary>
-        private decimal dSum = Convert.ToDecimal((int) 0);
+        private decimal dSum = 0m;
         private DataTable dt2;
         private GroupBox gb_list;
         private GroupBox gb_top;
@@ -102,31 +102,31 @@ namespace Pas_Stat
                 this.sSql = "";
                 // sDt is a billing month such as "2023-07"; characters 5-6 are the month number,
                 // so this expects a "yyyy-mm" value.
-                string str = this.sDt.Substring(5, 2).PadLeft(2, '0');
-                string str2 = "";
-                string str3 = "";
+                string month = this.sDt.Substring(5, 2).PadLeft(2, '0');
+                string nextDayStart = "";
+                string nextDayEnd = "";
                 // The detail query filters bed history to a single day, the first of the month
                 // after sDt; December rolls over to January of the next year.
-                if (str != "12")
+                if (month != "12")
                 {
                     // For "2023-07" this gives "2023-08-01 00:00:00"; the month is padded back to
                     // two digits so Oracle's TO_DATE format matches.
-                    str2 = this.sDt.Substring(0, 5) + (Convert.ToDouble(str) + Convert.ToDouble((int) 1)).ToString().PadLeft(2, '0');
-                    str2 = str2 + "-01 00:00:00";
-                    str3 = this.sDt.Substring(0, 5) + (Convert.ToDouble(str) + Convert.ToDouble((int) 1)).ToString().PadLeft(2, '0');
-                    str3 = str3 + "-01 23:59:59";
+                    nextDayStart = this.sDt.Substring(0, 5) + (Convert.ToDouble(month) + 1).ToString().PadLeft(2, '0');
+                    nextDayStart = nextDayStart + "-01 00:00:00";
+                    nextDayEnd = this.sDt.Substring(0, 5) + (Convert.ToDouble(month) + 1).ToString().PadLeft(2, '0');
+                    nextDayEnd = nextDayEnd + "-01 23:59:59";
                 }
                 else
                 {
                     // For "2023-12" this gives "2024-01-01 00:00:00" to "2024-01-01 23:59:59".
-                    str2 = (Convert.ToDouble(this.sDt.Substring(0, 4)) + Convert.ToDouble((int) 1)).ToString() + "-01-01 00:00:00";
-                    str3 = (Convert.ToDouble(this.sDt.Substring(0, 4)) + Convert.ToDouble((int) 1)).ToString() + "-01-01 23:59:59";
+                    nextDayStart = (Convert.ToDouble(this.sDt.Substring(0, 4)) + 1).ToString() + "-01-01 00:00:00";
+                    nextDayEnd = (Convert.ToDouble(this.sDt.Substring(0, 4)) + 1).ToString() + "-01-01 23:59:59";
                 }
                 // Placeholders: {0} and {1} bound REC_DT to that day, and {2} is the billing month
                 // matched against PAY_END_DATE for both the deposit and charge subtotals. Nvl
                 // turns patients with no rows into 0 instead of null.
                 this.sSql = "Select   dateseq,(select DEPT_NM From ipm_dept where DEPT_CDE = b.Dept_Cde) dept_nm, b.Cht_Id,       b.CHT_NM Pat_Nm,      b.Dept_Cde ,    (Select DIV_NAME From mst_div Where DIV_CODE = b.Div_Cde)  div_name,      b.BED_CDE ,    b.INSU_TYPE,   Nvl((Select Sum(AMT) From IPM_INPAT_MONTHFEE Where IPM_INPAT_MONTHFEE.Dateseq = b.dateseq And In_No = b.in_no And Type = '1' And PAY_END_DATE='{2}'),0) pre_amt,  Nvl((Select sum(tot_amt) from IPM_FEE_LIST_TEMP Where IPM_FEE_LIST_TEMP.Reg_Seq = b.dateseq and in_No = b.in_no And PAY_END_DATE='{2}'),0) tot_amt  From Ipm_Bed_History  b Where Dateseq Is not null And  REC_DT Between TO_Date('{0}','yyyy-mm-dd hh24:mi:ss') And  TO_Date('{1}','yyyy-mm-dd hh24:mi:ss')   And BED_STAT In ('2','0') And USE_STAT = '1' Order by Dept_Cde,bed_cde ";
-                this.sSql = string.Format(this.sSql, str2, str3, this.sDt);
+                this.sSql = string.Format(this.sSql, nextDayStart, nextDayEnd, this.sDt);
                 try
                 {
                     DataSet dataset = Share.dbAccess.ExecuteDataset(CommandType.Text, this.sSql, new object[] { "query" });
@@ -169,13 +169,14 @@ namespace Pas_Stat
         }
 
         /// <summary>
-        /// Totals are zeroed here because RetrieveData adds to them rather than assigning.
+        /// Totals are zeroed here because RetrieveData adds to dSum, and sets dPre_Amt only when
+        /// the month has deposits.
         /// </summary>
         private void btn_retireve_Click(object sender, EventArgs e)
         {
             this.lv_list.Items.Clear();
-            this.dSum = Convert.ToDecimal((int) 0);
-            this.dPre_Amt = Convert.ToDecimal((int) 0);
+            this.dSum = 0m;
+            this.dPre_Amt = 0m;
             this.RetrieveData();
         }
 
@@ -368,9 +369,9 @@ namespace Pas_Stat
                 {
                     // Builds the printed date range text, e.g. "2023-02" gives "2023-02-01 --
                     // 2023-02-28"; LAST_DAY handles month length and leap years.
-                    string str = "Select '{0}-01 -- '||to_char(LAST_DAY(to_date('{0}-01', 'YYYY-MM-DD')), 'YYYY-MM-DD') From Dual";
-                    str = string.Format(str, this.sDt);
-                    this.dt2 = Share.dbAccess.ExecuteDataTable(CommandType.Text, str);
+                    string scopeSql = "Select '{0}-01 -- '||to_char(LAST_DAY(to_date('{0}-01', 'YYYY-MM-DD')), 'YYYY-MM-DD') From Dual";
+                    scopeSql = string.Format(scopeSql, this.sDt);
+                    this.dt2 = Share.dbAccess.ExecuteDataTable(CommandType.Text, scopeSql);
                     if (this.dt2.Rows.Count <= 0)
                     {
                         this.sDateScope = "";
@@ -380,7 +381,7 @@ namespace Pas_Stat
                         this.sDateScope = this.dt2.Rows[0][0].ToString();
                     }
                     this.ds1 = Share.dbAccess.ExecuteDataset(CommandType.Text, this.sSql, new object[] { "InPatFeeMonthReport" });
-                    decimal num = Convert.ToDecimal((int) 0);
+                    decimal amount = 0m;
                     for (int i = 0; i < this.ds1.Tables[0].Rows.Count; i++)
                     {
                         ListViewItem item = new ListViewItem();
@@ -388,9 +389,9 @@ namespace Pas_Stat
                         // be written right away.
                         item.SubItems.Clear();
                         item.SubItems[0].Text = this.ds1.Tables[0].Rows[i]["INV_CLAS_NM"].ToString();
-                        num = Convert.ToDecimal(this.ds1.Tables[0].Rows[i]["N_TOT_AMT"].ToString());
-                        this.dSum += num;
-                        item.SubItems.Add(num.ToString("0.00"));
+                        amount = Convert.ToDecimal(this.ds1.Tables[0].Rows[i]["N_TOT_AMT"].ToString());
+                        this.dSum += amount;
+                        item.SubItems.Add(amount.ToString("0.00"));
                         this.lv_list.Items.Add(item);
                     }
                     // Grand total row added after all category rows; it is display only and not
@@ -432,12 +433,11 @@ namespace Pas_Stat
         private void SetQueryDt()
         {
             this.cbb_dt.Items.Clear();
-            string str = "";
             // Only months that already have deposit records appear as choices, newest first.
-            str = "Select distinct PAY_END_DATE                  From IPM_INPAT_MONTHFEE    order by PAY_END_DATE desc              ";
+            string sql = "Select distinct PAY_END_DATE                  From IPM_INPAT_MONTHFEE    order by PAY_END_DATE desc              ";
             try
             {
-                DataTable table = Share.dbAccess.ExecuteDataTable(CommandType.Text, str);
+                DataTable table = Share.dbAccess.ExecuteDataTable(CommandType.Text, sql);
                 for (int i = 0; i < table.Rows.Count; i++)
                 {
                     this.cbb_dt.Items.Add(table.Rows[i]["PAY_END_DATE"].ToString());

@@ -9,13 +9,13 @@ namespace Pas_Stat
 	/// <summary>
 	/// Report preview window; callers assign a report to crv_list before showing it.
 	/// </summary>
-	public class Ipm_Print_Main : System.Windows.Forms.Form
+	public class Ipm_Print_Main : Form
 	{
 		public CrystalDecisions.Windows.Forms.CrystalReportViewer crv_list;
 		/// <summary>
 		/// 必需的设计器变量。
 		/// </summary>
-		private System.ComponentModel.IContainer components = null;
+		private IContainer components = null;
 
 		public Ipm_Print_Main()
 		{
@@ -44,7 +44,7 @@ namespace Pas_Stat
 		/// <summary>
 		/// Maximized at load so the viewer, docked to fill, uses the whole screen.
 		/// </summary>
-		private void Ipm_Print_Main_Load(object sender, System.EventArgs e)
+		private void Ipm_Print_Main_Load(object sender, EventArgs e)
 		{
 			this.WindowState = FormWindowState.Maximized;
 		}
