@@ -215,8 +215,8 @@ namespace Pas_Stat
                         data1.OrdInt = SysUnit.MaxNodeInt;
                         data.Add(data1);
 
-                        DataTable table2 = tmpDo.getIncome(sBegin_Date, sEnd_Date, code, "", "", "", "");
-                        calcAccValue(data1, table2, out ant_fee);
+                        DataTable income = tmpDo.getIncome(sBegin_Date, sEnd_Date, code, "", "", "", "");
+                        calcAccValue(data1, income, out ant_fee);
 
                         if (table != null && table.Rows.Count > 0)
                             calcTotal(data1, row, ant_fee);
@@ -262,8 +262,8 @@ namespace Pas_Stat
                         data2.Text = data.Text + "小计";
                         data.Add(data2);
 
-                        DataTable table2 = tmpDo.getIncome(sBegin_Date, sEnd_Date, pCode, code, "", "", "");
-                        calcAccValue(data2, table2, out ant_fee);
+                        DataTable income = tmpDo.getIncome(sBegin_Date, sEnd_Date, pCode, code, "", "", "");
+                        calcAccValue(data2, income, out ant_fee);
 
                         // The subtotal uses the department's grouped row from the level-2 query.
                         if (table != null && table.Rows.Count > 0)
@@ -286,9 +286,9 @@ namespace Pas_Stat
                         data.Text = pasBase.dctStaff[data.Code].staff_name;
                         pData.Add(data);
 
-                        DataTable table2 = tmpDo.getIncome(sBegin_Date, sEnd_Date, pData.parentData.Code, pCode, "",
+                        DataTable income = tmpDo.getIncome(sBegin_Date, sEnd_Date, pData.parentData.Code, pCode, "",
                                 data.Code, "");
-                        calcAccValue(data, table2, out ant_fee);
+                        calcAccValue(data, income, out ant_fee);
 
                         if (table != null && table.Rows.Count > 0)
                             calcTotal(data, row, ant_fee);
