@@ -33,6 +33,20 @@ namespace Pas_Stat
             this._accNameList = pAccNameList;
         }
 
+        /// <summary>
+        /// 统计表中第 pRowHandle 行在树中的上级：其下各行须都是明细行（上级 Levels 不超过 2），
+        /// 列在本窗口中，标题为 pFullText 给出的上级全称。
+        /// </summary>
+        public static void ShowParentOf(Inc_Sum_Data pData, int pRowHandle, Func<NodeData, string> pFullText)
+        {
+            NodeData parent = pData.nodeData.getLeaf(pRowHandle).parentData;
+            if (parent == null || parent.Levels > 2)
+                return;
+            IncDtl_Form form = new IncDtl_Form(parent.Code, "", parent, pData.totalText, pData.accNameList);
+            form.Text = pFullText(parent);
+            form.ShowDialog();
+        }
+
         private string _div_code;
         public string div_code
         {

@@ -1015,12 +1015,8 @@ namespace Pas_Stat
         {
             // 双击的行在树中的上级：列出其下各行（须都是明细行）
             GridHitInfo hitInfo = gridView1.CalcHitInfo(((MouseEventArgs)e).Location);
-            NodeData parent = hitInfo.InRow ? incData.nodeData.getLeaf(hitInfo.RowHandle).parentData : null;
-            if (parent == null || parent.Levels > 2)
-                return;
-            IncDtl_Form form = new IncDtl_Form(parent.Code, "", parent, incData.totalText, incData.accNameList);
-            form.Text = FullText(parent);
-            form.ShowDialog();
+            if (hitInfo.InRow)
+                IncDtl_Form.ShowParentOf(incData, hitInfo.RowHandle, FullText);
         }
 
         //全程
